@@ -13,7 +13,7 @@ public class RewardData
     public int num = 1;
     public int canUseTime = 0;
 
-    public RewardData(RewardType rewardType, int num,int canUseTime = 0)
+    public RewardData(RewardType rewardType, int num = 1,int canUseTime = 0)
     {
         this.rewardType = rewardType;
         this.num = num;

@@ -1,4 +1,3 @@
-using com.Selrelia;
 using DG.Tweening;
 using System.Collections;
 using System.Collections.Generic;

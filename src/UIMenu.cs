@@ -1,12 +1,10 @@
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using SerializableMode;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 using Facebook.Unity;
-using Valtalin;
 
 public class UIMenu : MonoBehaviour
 {
