@@ -12,10 +12,10 @@ public class LoadSpineAnim : MonoBehaviour
     SkeletonAnimation tempSpin;
     private void OnEnable()
     {
-        // isInit makes the component lookup run only on the first enable.
+        // isInit makes CloseLoad subscribe only on the first enable.
         if (!isInit)
         {
-            SkeletonAnimation anim = GetComponent<SkeletonAnimation>();
+            GetComponent<SkeletonAnimation>().AnimationState.Complete += CloseLoad;
             isInit = true;
         }
     }

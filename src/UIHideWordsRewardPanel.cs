@@ -129,4 +129,9 @@ public class UIHideWordsRewardPanel : UIPanelBase
     {
         Invoke("OpenPanel", 1);
     }
+
+    public void OpenPanel()
+    {
+        ShowPanel(true);
+    }
 }

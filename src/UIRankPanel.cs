@@ -242,8 +242,7 @@ public class UIRankPanel : UIPanelBase {
 
 
     /// <summary>
-    /// Rows are sized by lastWeakInfo.Count but read from lastWeakLeaderBoard, so the two lists
-    /// must hold at least the same number of entries. The player's own row is taken as the last
+    /// Rows show lastWeakInfo, last week's saved ranking. The player's own row is taken as the last
     /// entry of lastWeakInfo.
     /// </summary>
     public void ShowLastWeakRank() {
@@ -251,9 +250,9 @@ public class UIRankPanel : UIPanelBase {
         for (int i = 0; i < otherRanks.Length; i++) {
             if (i < lastWeakInfo.Count) {
                 otherRanks[i].gameObject.SetActive(true);
-                otherRanks[i].SetRank(FirebaseManager.instance.lastWeakLeaderBoard[i].iconUrl,
-                    FirebaseManager.instance.lastWeakLeaderBoard[i].name,
-                    int.Parse(FirebaseManager.instance.lastWeakLeaderBoard[i].score).ToString("n0"),
+                otherRanks[i].SetRank(lastWeakInfo[i].iconUrl,
+                    lastWeakInfo[i].name,
+                    int.Parse(lastWeakInfo[i].score).ToString("n0"),
                     (i + 1).ToString()
                     );
             }
