@@ -34,6 +34,7 @@ public class UISettingPanel : UIPanelBase
     // Use this for initialization
     private void Awake()
     {
+        instance = this;
         panelName = PanelName.PN_SET;
     }
     public override void Init()
