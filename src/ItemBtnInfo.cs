@@ -111,7 +111,7 @@ public class ItemBtnInfo : MonoBehaviour {
                 if (!cutOffObj.activeSelf)
                     cutOffObj.SetActive(true);
 
-                cutOffObj.GetComponentsInChildren<Text>()[1].text = ((int)(int.Parse(needCoinObj.GetComponentInChildren<Text>().text) * sale)).ToString();
+                cutOffObj.GetComponentsInChildren<Text>()[1].text = ((int)(int.Parse(needCoinObj.GetComponentInChildren<Text>(true).text) * sale)).ToString();
 
                 CurCost = int.Parse(cutOffObj.GetComponentsInChildren<Text>()[1].text);
             }

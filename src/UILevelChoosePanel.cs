@@ -238,6 +238,7 @@ public class UILevelChoosePanel : UIPanelBase
     {
       if (gameObject.activeSelf == false)
       {
+        gameObject.SetActive(true);
         UpdateUI();
         AnimTool.instance.ScaleOpen(gameObject);
       }
@@ -252,6 +253,7 @@ public class UILevelChoosePanel : UIPanelBase
   {
     if (gameObject.activeSelf == false)
     {
+      gameObject.SetActive(true);
       UpdateUI();
       AnimTool.instance.ScaleOpen(gameObject);
     }
