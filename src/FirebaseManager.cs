@@ -879,7 +879,7 @@ public class FirebaseManager : MonoBehaviour
     int FastSort(List<FireBasePlayerData> tarLeaderBoard, int _count)
     {
         int _selfLocation = -1;
-        for (int i = 0; i < _count - 1; i++)        // 一直遍历下去
+        for (int i = 0; i < _count; i++)        // 一直遍历下去
         {
 
             int _neibScore = int.Parse(tarLeaderBoard[i].score);

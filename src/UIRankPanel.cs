@@ -206,7 +206,7 @@ public class UIRankPanel : UIPanelBase {
         int id = -1;//我的当前的排名
         // Selection-style sort that swaps whenever a later entry scores higher. int.Parse throws
         // if any score is not numeric.
-        for (int i = 0; i < firebaseDataInfo.Count - 1; i++) {
+        for (int i = 0; i < firebaseDataInfo.Count; i++) {
             i1 = int.Parse(firebaseDataInfo[i].score);
             for (int j = i + 1; j < firebaseDataInfo.Count; j++) {
                 i2 = int.Parse(firebaseDataInfo[j].score);
@@ -218,8 +218,6 @@ public class UIRankPanel : UIPanelBase {
 
                 }
             }
-            // Only positions 0..Count-2 are checked, so a player in last place is never found and
-            // myRanks is left unchanged.
             if (firebaseDataInfo[i].faceBookId == PlayerPrefs.GetString("playerId")) {
                 id = i;
             }
