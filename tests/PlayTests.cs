@@ -85,12 +85,14 @@ public class PlayTests
         Vector3 rest = tinsel.transform.localPosition;
         Play.Do("swipe TINSEL");
         Assert.NotEqual(rest, tinsel.transform.localPosition);
+        Assert.Equal("已经完成单词", SoundManager.instance.clipSource.lastPlayed.name);
         Assert.Equal(2, gc.scoreLevel);
         Play.Do("wait 1");
         Assert.Equal(rest, tinsel.transform.localPosition);
 
         Play.Do("swipe LS");
         Assert.Equal(0, gc.scoreLevel);
+        Assert.Equal("拼写错误", SoundManager.instance.clipSource.lastPlayed.name);
     }
 
     [Fact]
@@ -104,11 +106,14 @@ public class PlayTests
         Assert.Equal("LEVEL 1", finish.txtLevelNum.text);
         Assert.Equal(6, Gd.TotalScore);
         Assert.Equal("6", finish.txtScore.text);
+        Assert.Equal(0, SoundManager.instance.bgSource.volume);
 
         Assert.StartsWith("clicked", Play.Do("click BtnNext"));
         Play.Do("wait 3");
         Assert.Equal("NOW", Sorted(Wheel()));
         Assert.Equal("2", UIMenu.instance.txtLevel.text);
+        Assert.Equal(1, SoundManager.instance.bgSource.volume);
+        Assert.Equal("chapter", SoundManager.instance.bgSource.clip.name);
         Assert.Equal(1, PlayerPrefs.GetInt("levelId"));
         Assert.Equal(1, PlayerPrefs.GetInt("maxRecordLevelId"));
         Assert.Equal(6, PlayerPrefs.GetInt("totalScore"));
