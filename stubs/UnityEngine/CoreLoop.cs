@@ -223,10 +223,7 @@ namespace UnityEngine
     {
         public static float time => (float)Host.time;
         public static float deltaTime => Host.FrameTime * timeScale;
-        public static float unscaledDeltaTime => Host.FrameTime;
         public static float timeScale { get; set; } = 1;
-        public static int frameCount => Host.frame;
-        public static float realtimeSinceStartup => (float)Host.realtime;
     }
 
     public class YieldInstruction { }
@@ -267,7 +264,6 @@ namespace UnityEngine
         public bool isDone;
         public float progress;
         public bool allowSceneActivation = true;
-        public int priority;
         public event Action<AsyncOperation> completed;
 
         protected void Complete()

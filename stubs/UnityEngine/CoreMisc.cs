@@ -72,7 +72,6 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) => prefs[key] = value;
         public static void SetString(string key, string value) => prefs[key] = value;
         public static bool HasKey(string key) => prefs.ContainsKey(key);
-        public static void DeleteKey(string key) => prefs.Remove(key);
         public static void DeleteAll() => prefs.Clear();
     }
 

@@ -14,8 +14,6 @@ namespace UnityEngine
 {
     public class Object
     {
-        static int nextId;
-        int id = ++nextId;
         internal string _name = "";
         internal bool destroyed;
 
@@ -26,7 +24,6 @@ namespace UnityEngine
             set { if (this is Component c) c.gameObject._name = value; else _name = value; }
         }
 
-        public int GetInstanceID() => id;
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
         /// <summary>A destroyed object is false and equals null, as in Unity.</summary>
@@ -41,7 +38,6 @@ namespace UnityEngine
 
         /// <summary>Takes effect at the end of the frame, or of the first frame after the delay.</summary>
         public static void Destroy(Object obj, float t = 0) { if (!(obj is null)) Host.destroys.Add((obj, Host.time + t)); }
-        public static void DestroyImmediate(Object obj) => Host.DestroyNow(obj);
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -77,7 +73,6 @@ namespace UnityEngine
             if (!(original is GameObject || original is Component))
             {
                 var o = (Object)original.MemberwiseClone();
-                o.id = ++nextId;
                 o._name = original.name + "(Clone)";
                 return o;
             }
@@ -412,7 +407,6 @@ namespace UnityEngine
             _parent.children.Insert(Math.Clamp(index, 0, _parent.children.Count), this);
         }
 
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
     }
 

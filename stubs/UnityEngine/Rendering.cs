@@ -117,7 +117,6 @@ namespace UnityEngine
     {
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public void SetBool(string name, bool value) { bools[name] = value; }
-        public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
     }
 
     /// <summary>length is settable here (not in Unity) for the host's placeholder clips.</summary>
