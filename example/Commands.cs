@@ -120,6 +120,8 @@ public static class Commands
         if (parts.Length < 2) return "call [NAME.]Type.Member [args]";
         string member = parts[parts.Length - 1];
         Type type = TypeNamed(parts[parts.Length - 2]);
+        // Only a test's own call may make a purchase pay.
+        if (type.Namespace == "UnityEngine.Purchasing") return "call refuses the billing stand-in (" + type.FullName + ")";
         string[] under = parts.Take(parts.Length - 2).ToArray();
 
         var methods = type.GetMethods(Any).Where(m => m.Name == member && m.GetParameters().Count(p => !p.IsOptional) <= args.Length

@@ -195,6 +195,10 @@ public class AnimTool : MonoBehaviour
     {
         if (isCoinAnim)
         {
+            if (call != null)
+            {
+                call();
+            }
             return;
         }
         Debug.Log(" 金币 飞出已经打开");

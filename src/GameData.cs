@@ -356,6 +356,7 @@ public class GameData : MonoBehaviour
         randomRangeTip = PlayerPrefs.GetInt("randomRangeTip", 0);
         chooseTip = PlayerPrefs.GetInt("chooseTip", 0);
         bulbTip = PlayerPrefs.GetInt("bulbTip", 0);
+        playLevel = LevelId;
     }
 
     /// <summary>

@@ -697,7 +697,7 @@ public class LevelManager : MonoBehaviour
                 listShowWords.Remove(finishWords[i]);
             }
             //将隐藏的字加入列表 
-            if (!GameData.instance.listFinishHideWords.Contains(finishWords[i]))
+            if (listHideWords.Contains(finishWords[i]) && !GameData.instance.listFinishHideWords.Contains(finishWords[i]))
             {
                 GameData.instance.HideWordsStr = finishWords[i];
             }

@@ -94,6 +94,8 @@ public class MailMessage : MonoBehaviour {  //Message 的具体内容的挂载�
         this.massageNub = strS[0];
         // int.Parse throws on a damaged entry, and that would stop LoadNoReadMail partway through.
         rewardData = new RewardData(RewardData.GetRewardType(strS[1]), int.Parse(strS[2]), int.Parse(strS[3]));
+        imgRewardIcon.sprite = rewardData.sprReward;
+        txtRewardNum.text = rewardData.GetRewardStr();
         txtFrom.text = strS[4];
         txtDetail.text = strS[5];
         if (strS.Length > 6) {

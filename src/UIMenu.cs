@@ -175,8 +175,7 @@ public class UIMenu : MonoBehaviour
 
     public void OnBtnLevelChoose()
     {
-        // call is only assigned in OnBtnGoHome1; if this runs before any trip home, call() is null
-        // and throws.
+        call = UILevelChoosePanel.instance.OpenPanel;
         StartCoroutine("DelayOpenPanel");
     }
 

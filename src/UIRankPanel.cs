@@ -240,13 +240,13 @@ public class UIRankPanel : UIPanelBase {
 
 
     /// <summary>
-    /// Rows show lastWeakInfo, last week's saved ranking. The player's own row is taken as the last
-    /// entry of lastWeakInfo.
+    /// Rows show lastWeakInfo, last week's saved ranking, up to the player's own entry, which is
+    /// taken as the last one; its saved index counts from 0.
     /// </summary>
     public void ShowLastWeakRank() {
 
         for (int i = 0; i < otherRanks.Length; i++) {
-            if (i < lastWeakInfo.Count) {
+            if (i < lastWeakInfo.Count - 1) {
                 otherRanks[i].gameObject.SetActive(true);
                 otherRanks[i].SetRank(lastWeakInfo[i].iconUrl,
                     lastWeakInfo[i].name,
@@ -260,6 +260,7 @@ public class UIRankPanel : UIPanelBase {
         }
         if (lastWeakInfo.Count > 0) {
             myRanks.SetRank(lastWeakInfo[lastWeakInfo.Count - 1]);
+            myRanks.txtRankNum.text = (int.Parse(lastWeakInfo[lastWeakInfo.Count - 1].index) + 1).ToString();
         }
     }
     public override void ShowPanel(bool isTrue) {
@@ -327,7 +328,7 @@ public class UIRankPanel : UIPanelBase {
         if (isTrue) {
             AnimTool.instance.ScaleOpen(rankRewardPanel, 0);
             int id = FirebaseManager.instance.UpdateRankArray(FirebaseManager.instance.listLeaderBoard);
-            txtPlayerRank.text = id.ToString();
+            txtPlayerRank.text = (id + 1).ToString();
         }
         else {
             AnimTool.instance.ScaleClose(rankRewardPanel, 0);

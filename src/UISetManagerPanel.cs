@@ -23,10 +23,12 @@ public class UISetManagerPanel : SceneManagerPanelBase
 
     /// <summary>
     /// true hides the Facebook buttons; false shows again those it hid, and lets the others show
-    /// as their screens say.
+    /// as their screens say, unless the player has logged in: then they stay hidden.
     /// </summary>
     public void CloseFaceBook(bool _isClose)
     {
+        if (!_isClose && FacebookManager.instance.IsEverLogged())
+            return;
         for (int i = 0; i < faceBookBtns.Length; i++)
         {
             if (!_isClose && faceBookBtns[i].enabled)

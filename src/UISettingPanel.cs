@@ -56,11 +56,10 @@ public class UISettingPanel : UIPanelBase
         //音乐音效初始化
         isMusicOn = PlayerPrefs.GetInt("isMusicOn", 1) == 1 ? true : false;
         isSoundOn = PlayerPrefs.GetInt("isSoundOn", 1) == 1 ? true : false;
-        // isNotifiOn is loaded but never applied here; TipPanel.isCanShowTip keeps its own value
-        // until SetNotifi runs.
         isNotifiOn = PlayerPrefs.GetInt("isNotifiOn", 1) == 1 ? true : false;
         SetMusic(isMusicOn);
         SetSound(isSoundOn);
+        SetNotifi(isNotifiOn);
     }
 
     //音乐

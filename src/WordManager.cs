@@ -59,10 +59,14 @@ public class WordManager : MonoBehaviour {
             if (i >= words.Count)
                 continue;
             myWords[i].SetWord(words[i]);
-            // Tiles past the word's end leave the board, so callers that walk every tile (ShowChar)
-            // reveal nothing with them.
-            foreach (MyChar c in myWords[i].charScripts)
+            // Tiles past the word's end leave the board and count as open, so callers that walk
+            // every tile (ShowChar, WordTip) reveal nothing with them; a choose tip's light goes off.
+            foreach (MyChar c in myWords[i].charScripts) {
                 c.SetPos(new CharPosition(100, 100));
+                c.ShowChooseTipEffect(false);
+                if (!c.gameObject.activeSelf)
+                    c.txtChar.color = new Color(c.txtChar.color.r, c.txtChar.color.g, c.txtChar.color.b, 1);
+            }
             myWords[i].SetWordPos(starts[i], horizontals[i], offset);
             myWords[i].SetRealWordPos();
         }

@@ -134,10 +134,11 @@ namespace DG.Tweening
 
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration) =>
             Lerp(target, duration, () => target.position, v => target.position = v, s => endValue);
+        // Each moves its own axis only, so an X and a Y tween on one object run together.
         public static Tweener DOMoveX(this Transform target, float endValue, float duration) =>
-            Lerp(target, duration, () => target.position, v => target.position = v, s => new Vector3(endValue, s.y, s.z));
+            To(target, duration, () => { var s = target.position.x; return k => { var p = target.position; p.x = Mathf.LerpUnclamped(s, endValue, k); target.position = p; }; });
         public static Tweener DOMoveY(this Transform target, float endValue, float duration) =>
-            Lerp(target, duration, () => target.position, v => target.position = v, s => new Vector3(s.x, endValue, s.z));
+            To(target, duration, () => { var s = target.position.y; return k => { var p = target.position; p.y = Mathf.LerpUnclamped(s, endValue, k); target.position = p; }; });
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration) =>
             Lerp(target, duration, () => target.localPosition, v => target.localPosition = v, s => endValue);
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration) =>

@@ -100,7 +100,9 @@ public class MetaTests
         Assert.Equal("1", MailCount);
         Play.Do("click BtnMail");
         Host.Run(0.5f);
-        Assert.Contains("Detail: Get Your Reward!", Show("Mail"));
+        box = Show("Mail");
+        Assert.Contains("Detail: Get Your Reward!", box);
+        Assert.Contains("RewardNum: ×10", box);
         coins = GameData.instance.Coin;
         Play.Do("click BtnGet");
         Host.Run(1.5f);
@@ -119,6 +121,8 @@ public class MetaTests
         Assert.Equal("ID:Eva", rank.otherRanks[0].txtRankName.text);
         Assert.Equal("610", rank.otherRanks[0].txtRankScore.text);
         Assert.Equal("6", rank.myRanks.txtRankNum.text);
+        Play.Do("call UIRankPanel.ShowRankRewardPanel true");
+        Assert.Equal("6", rank.txtPlayerRank.text);
 
         Play.Do("call FacebookManager.LoginFB");
         Host.Run(3);
@@ -141,6 +145,8 @@ public class MetaTests
         string[] rows = UIRankPanel.instance.otherRanks.Where(r => r.gameObject.activeSelf).Select(r => r.txtRankName.text).ToArray();
         Assert.Equal("ID:Eva", rows[0]);
         Assert.Contains("ID:Sam", rows);   // saved last week: the server's board has no Sam now
+        Assert.Equal(6, rows.Length);       // the player's own entry is not a row again
+        Assert.Equal("6", UIRankPanel.instance.myRanks.txtRankNum.text);
         Play.Do("click BtnMail");
         string box = Show("Mail");
         Assert.Contains("Detail: Get Your Rank Reward!", box);
@@ -213,6 +219,9 @@ public class MetaTests
         Play.Do("click BtnSetting");
         Host.Run(0.1f);
         Assert.False(UISettingPanel.instance.btnFacebook.gameObject.activeSelf);
+        Db("datamanager/facebook").SetValueAsync("yes");   // any server change: still hidden
+        Host.Run(0.1f);
+        Assert.False(UIStartPanel.instance.btnFacebook.gameObject.activeSelf);
     }
 
     [Fact]

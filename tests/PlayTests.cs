@@ -50,6 +50,7 @@ public class PlayTests
         Play.Do("quit");
         Scenes.Boot(Play.Prefs);
         Host.Run(3);
+        Assert.Equal("12", UIMenu.instance.txtLevel.text);   // the saved level plays at start
         PlayLevel(11);
         Assert.DoesNotContain("tinsel", Lm.listShowWords);
         Assert.All(Word("tinsel").charScripts.Take(6), c => Assert.True(Open(c)));
@@ -154,6 +155,14 @@ public class PlayTests
         Play.Do("wait 0.5");
         Assert.True(Play.Get<UIShopPanel>().gameObject.activeInHierarchy);
         Assert.False(Open(w.charScripts[2]));
+
+        // a board left by a longer level: each paid tip still opens a letter on it
+        PlayLevel(11);
+        PlayLevel(0);
+        Play.Do("call GameData.Coin 500");
+        for (int i = 0; i < 5; i++) Play.Do("call UIMenu.OnBtnWordTip");
+        Assert.Equal(5, Board().Count(char.IsLetter));
+        Assert.Equal(500 - 5 * cost, Gd.Coin);
     }
 
     [Fact]
@@ -175,6 +184,9 @@ public class PlayTests
         Play.Do("wait 0.5");
         Assert.Equal(0, Gd.Coin);
         Assert.True(Play.Get<UIShopPanel>().gameObject.activeInHierarchy);
+
+        PlayLevel(1);   // the light stays with the level that paid for it
+        Assert.DoesNotContain("*", Board());
     }
 
     [Fact]
@@ -196,6 +208,12 @@ public class PlayTests
         Assert.Equal(coins + 15, Gd.Coin);
         Assert.Equal(0, Gd.HideWordsScore);
         Assert.Equal(20, PlayerPrefs.GetInt("hideWordsRewardLimit"));
+
+        Play.Do("swipe TINSEL");
+        Play.Do("quit");
+        Scenes.Boot(Play.Prefs);
+        Host.Run(3);
+        Assert.Equal(0, Gd.HideWordsScore);   // the resumed level's shown word is no bonus word
     }
 
     [Fact]

@@ -112,6 +112,14 @@ public class ScreenTests : IDisposable
         Restart();  // the map shows again at start, its bonus already given
         Host.Run(1);
         Assert.Equal((coins + 50, bulbs + 1), (Data.Coin, Data.BulbTip));
+
+        Play.Do("click Level5");
+        Host.Run(1);
+        Play.Do("call GameData.MaxRecordLevelId 54");   // two groups open at once: both pay
+        Play.Do("call UIMenu.OnBtnLevelChoose");        // the game screen's Levels button
+        Host.Run(3);
+        Assert.True(Play.Get<UILevelChoosePanel>().gameObject.activeSelf);
+        Assert.Equal((coins + 150, bulbs + 3), (Data.Coin, Data.BulbTip));
     }
 
     [Fact]
@@ -163,6 +171,8 @@ public class ScreenTests : IDisposable
 
         Restart();
         Assert.True(SoundManager.instance.bgSource.mute && SoundManager.instance.clipSource.mute);
+        Assert.False(TipPanel.instance.isCanShowTip);
+        Assert.Same(UISettingPanel.instance.sprToggleOff, UISettingPanel.instance.btnNotifi.image.sprite);
     }
 
     [Fact]
@@ -279,6 +289,8 @@ public class ScreenTests : IDisposable
         Assert.Equal(5, FlyingCoins);
         Host.Run(2.5f);
         Assert.Equal((0, coins), (FlyingCoins, Data.Coin));
+        Vector3 target = CoinAndScorePanel.instance.transform.position + Vector3.right * 8f;
+        Assert.All(AnimTool.instance.listCoinTrans.Take(5), t => Assert.InRange(Vector3.Distance(new Vector3(target.x, target.y, 0), t.position), 0, 0.01f));
 
         // closed today: hidden until tomorrow, whatever the day
         Play.Do("call Timer.ShowPanel false");

@@ -28,7 +28,8 @@ namespace UnityEngine
     {
         public static string dataPath => Host.DataPath;
         public static string streamingAssetsPath => Host.DataPath + "/StreamingAssets";
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
+        /// <summary>The host may pick another device (the example's "call Application.platform Android").</summary>
+        public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
         public static string identifier => "com.example.wordgame";
         public static bool isEditor => false;
         public static bool runInBackground { get; set; }

@@ -53,6 +53,7 @@ namespace UnityEngine
             time = realtime = 0;
             frame = 0;
             Time.timeScale = 1;
+            Application.platform = RuntimePlatform.LinuxPlayer;
             QuitRequested = false;
             awake = false;
             building = 0;
