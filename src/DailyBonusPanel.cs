@@ -240,7 +240,8 @@ public class DailyBonusPanel : UIPanelBase
         for (int i = 0; i < listTodayReward.Count; i++)
         {
             //生成图片飞
-            GameObject temp = Instantiate(new GameObject(), bonusResultPanel.transform);
+            GameObject temp = new GameObject();
+            temp.transform.SetParent(bonusResultPanel.transform, false);
             //现在就得到了Image组件
             temp.layer = 5;
             // Each flying icon starts 150 units further left than the one before, so they don't

@@ -17,6 +17,8 @@ public class HelpChangeAnim : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
     public Transform dotTrans;
     GameObject moveObj;
     bool isMoving;
+    // Set only by a drag that OnBeginDrag accepted; OnDrag and OnEndDrag ignore any other.
+    bool isDragging;
 
     // 响应拖动事件的距离
     public float responseDis = 10;
@@ -97,10 +99,15 @@ public class HelpChangeAnim : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
         }
         //获取拖动开始的位置
         dragStartPos = eventData.position;
+        isDragging = true;
     }
 
     public void OnDrag(PointerEventData eventData)
     {
+        if (!isDragging)
+        {
+            return;
+        }
         differenceValue = eventData.position - dragStartPos;
         // Only the horizontal part of the drag moves the pages.
         listObj[0].transform.localPosition = orgPos + new Vector2(differenceValue.x, 0);
@@ -125,6 +132,11 @@ public class HelpChangeAnim : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
 
     public void OnEndDrag(PointerEventData eventData)
     {
+        if (!isDragging)
+        {
+            return;
+        }
+        isDragging = false;
         // 移动的距离不够  回去
         if (Mathf.Abs(differenceValue.x) < responseDis)
         {

@@ -55,10 +55,11 @@ public class HelpPannel : MonoBehaviour
     }
     /// <summary>
     /// Opens How on page 1, showing dot D1, the greyed left arrow HZUO2 and the active right arrow
-    /// HYOU1.
+    /// HYOU1. Every page is hidden first, so no page left open earlier stays active.
     /// </summary>
     public void OnBtnHow()
     {
+        Start();
         HOW.gameObject.SetActive(true);
         BON.gameObject.SetActive(false);
         AnimTool.instance.ScaleOpen(H1);
@@ -81,9 +82,11 @@ public class HelpPannel : MonoBehaviour
     }
     /// <summary>
     /// Opens Bonus on page 1, showing dot D6, with the left arrow greyed and the right one active.
+    /// Every page is hidden first, as in OnBtnHow.
     /// </summary>
     public void OnBtnBonus()
     {
+        Start();
         HOW.gameObject.SetActive(false);
         BON.gameObject.SetActive(true);
         AnimTool.instance. ScaleOpen(B1);
@@ -282,25 +285,9 @@ public class HelpPannel : MonoBehaviour
     }
     public void Close()
     {
-        // The close animations start before both panels are deactivated.
+        // The close animations hide both panels when they end; the pages stay as they are until a
+        // section opens again.
         AnimTool.instance.ScaleClose(HOW.gameObject);
         AnimTool.instance.ScaleClose(BON.gameObject);
-        HOW.gameObject.SetActive(false);
-        BON.gameObject.SetActive(false);
-        H1.gameObject.SetActive(false);
-        H2.gameObject.SetActive(false);
-        H3.gameObject.SetActive(false);
-        H4.gameObject.SetActive(false);
-        H5.gameObject.SetActive(false);
-        B1.gameObject.SetActive(false);
-        B2.gameObject.SetActive(false);
-        HZUO1.gameObject.SetActive(false);
-        HZUO2.gameObject.SetActive(false);
-        HYOU1.gameObject.SetActive(false);
-        HYOU2.gameObject.SetActive(false);
-        BZUO1.gameObject.SetActive(false);
-        BZUO2.gameObject.SetActive(false);
-        BYOU1.gameObject.SetActive(false);
-        BYOU2.gameObject.SetActive(false);
     }
 }

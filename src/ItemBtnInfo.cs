@@ -213,8 +213,8 @@ public class ItemBtnInfo : MonoBehaviour {
             //显示 显示倒计时
             if (isTrue)
             {
-                StopCoroutine(TipCutOffTime());
-                StartCoroutine(TipCutOffTime());
+                StopCoroutine("TipCutOffTime");
+                StartCoroutine("TipCutOffTime");
             }
             else
             {

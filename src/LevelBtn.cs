@@ -14,7 +14,11 @@ public class LevelBtn : MonoBehaviour
     {
         btnLevel = GetComponent<Button>();
         imgBg = GetComponent<Image>();
-        txtLevelNum = GetComponentInChildren<Text>();
+        // A clone of a button keeps its own number text, not a friend avatar's text copied with it.
+        if (txtLevelNum == null)
+        {
+            txtLevelNum = GetComponentInChildren<Text>();
+        }
 
         // Button level numbers start at 1, while LevelId starts at 0.
         btnLevel.onClick.AddListener(GoToLevel);
@@ -55,12 +59,12 @@ public class LevelBtn : MonoBehaviour
         {
             UIStartPanel.instance.OpenPanel(true);
         }
-        // This compares levelId with LevelId without subtracting 1, unlike GoToLevel.
-        if (levelId != GameData.instance.LevelId)
+        // Like GoToLevel, the button's level number is one more than its LevelId.
+        if (levelId - 1 != GameData.instance.LevelId)
         {
             PlayerPrefs.SetString("curLevelFinishWordsStr", string.Empty);
         }
-        LevelManager.instance.ResetCurLevel(levelId);
+        LevelManager.instance.ResetCurLevel(levelId - 1);
     }
 
     public void AddFriendsIcon(GameObject _obj)
@@ -68,8 +72,8 @@ public class LevelBtn : MonoBehaviour
         //动态生成一个水瓶的容器 
         if (friendIcon == null)
         {
-            // Instantiate copies a new GameObject, and the original stays in the scene root.
-            friendIcon = Instantiate(new GameObject("ThisLevelFriends"), transform);
+            friendIcon = new GameObject("ThisLevelFriends");
+            friendIcon.transform.SetParent(transform, false);
             friendIcon.layer = gameObject.layer;
             friendIcon.transform.SetSiblingIndex(0);
             //水平等距排列 

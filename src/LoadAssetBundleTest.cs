@@ -26,6 +26,7 @@ public class LoadAssetBundleTest : MonoBehaviour {
         yield return request.SendWebRequest();
         // Returns quietly when the bundle fails to load; the list is left unchanged.
         AssetBundle ab = (request.downloadHandler as DownloadHandlerAssetBundle).assetBundle;
+        request.Dispose();
         if (ab == null)
         {
             yield break;
@@ -46,6 +47,8 @@ public class LoadAssetBundleTest : MonoBehaviour {
             }
             Debug.Log("正在添加");
         }
+        // The sprites taken stay loaded; the bundle is released so the same name can load again.
+        ab.Unload(false);
         
         
     }

@@ -14,12 +14,15 @@ public class Tools : MonoBehaviour
     }
 
 
-    public void LoadSpriteByUrl(string url,Sprite sprReceive, Image imgReceive = null)
+    /// <summary>
+    /// The downloaded sprite goes to sprReceive and to imgReceive, each when given.
+    /// </summary>
+    public void LoadSpriteByUrl(string url,System.Action<Sprite> sprReceive, Image imgReceive = null)
     {
         StartCoroutine(DoLoadSprite(url, sprReceive, imgReceive));
     }
 
-    IEnumerator DoLoadSprite(string url,Sprite sprReceive, Image imgReceive)
+    IEnumerator DoLoadSprite(string url,System.Action<Sprite> sprReceive, Image imgReceive)
     {
         UnityWebRequest uwr = UnityWebRequest.Get(url);
         
@@ -35,12 +38,17 @@ public class Tools : MonoBehaviour
 
            
             // A pivot of Vector2.zero is the bottom-left corner.
-            sprReceive = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
+            Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
+            if (sprReceive != null)
+            {
+                sprReceive(sprite);
+            }
 
             if (imgReceive!=null)
             {
-                imgReceive.sprite = sprReceive;
+                imgReceive.sprite = sprite;
             }
         }
+        uwr.Dispose();
     }
 }

@@ -135,12 +135,20 @@ public class UILevelChoosePanel : UIPanelBase
     {
       // When progress outruns the built buttons, the top block is cloned and put first, which
       // places it at the top of the map. The current-level marker is moved out first so it is not
-      // copied with the block.
+      // copied with the block, and the friend avatars copied with it are dropped.
       if (i >= allLeveBtn.Count)
       {
         objCurLevel.transform.SetParent(transform);
         GameObject _obj = Instantiate(transChapterRealParent.GetChild(0).gameObject, transChapterRealParent);
         _obj.transform.SetSiblingIndex(0);
+        foreach (LevelBtn btn in _obj.GetComponentsInChildren<LevelBtn>(true))
+        {
+          if (btn.friendIcon != null)
+          {
+            Destroy(btn.friendIcon);
+            btn.friendIcon = null;
+          }
+        }
         GetLevelAndGroup(_obj.transform, i + 1);
       }
 
@@ -158,7 +166,7 @@ public class UILevelChoosePanel : UIPanelBase
 
     StartCoroutine(SetCurLevelObjParent());
 
-    StartCoroutine(ChapterManager.instance.GetBg(CurLevelData.curLevel / 18, imgBg));
+    StartCoroutine(ChapterManager.instance.GetBg(GameData.instance.MaxRecordLevelId / 18, imgBg));
 
     // 显示朋友Icon
     LoadFacebookLevelFriendIcon();
@@ -217,8 +225,12 @@ public class UILevelChoosePanel : UIPanelBase
 
 
       // A friend's recorded level is used directly as an index into allLeveBtn. It must parse as
-      // an int and be below the number of built buttons.
+      // an int; a friend past the built buttons is not shown.
       int iLevel = int.Parse(firePlayer.recordLevel);
+      if (iLevel >= allLeveBtn.Count)
+      {
+        continue;
+      }
       GameObject _objLevelFriendIcon = Instantiate(objLevelFriendIcon, allLeveBtn[iLevel].transform);
       _objLevelFriendIcon.name = objLevelFriendIcon.name;
       _objLevelFriendIcon.SetActive(true);

@@ -141,13 +141,17 @@ public class UISettingPanel : UIPanelBase
     }
     public void OnBtnBack2()
     {
+        // Guarded by backState like OnBtnBack, so repeated taps queue one OnBtnBack1 call.
+        if (backState != 0)
+        {
+            return;
+        }
+        backState = 1;
         UILevelFinishPanel.instance.OpenPanel();
         UIMenu.instance.txtScore.transform.parent.localPosition = UIMenu.instance.oriScorePos + Vector3.up * 800;
         UILevelFinishPanel.instance.StartCoroutine("DelayGoNextLevel");
 
         TipPanel.instance.obj.transform.DOScale(new Vector3(2, 2, 2), 0.3f);
-        // This path does not check or set backState, so repeated taps queue more than one
-        // OnBtnBack1 call.
         Invoke("OnBtnBack1", 3);
 
         ShowPanel(false);

@@ -201,6 +201,7 @@ public class MetaTests
         Play.Do("swipe EAT");
         Play.Do("swipe TEA");   // the level is done: 6 points
         Host.Run(3);
+        Db("100000000000003/recordLevel").SetValueAsync("200");  // Ben: past the map's buttons, not shown
         Play.Do("click Start/BtnFacebook");
         Host.Run(3);
         const string me = "100000000000001";
@@ -211,10 +212,11 @@ public class MetaTests
         var row = (Dictionary<string, object>)Read(me);
         Assert.Equal("6", row["score"]);
         Assert.Equal(me, row["faceBookId"]);
-        var icons = Object.FindObjectsOfType<LevelBtn>(true).Where(b => b.transform.Find("ThisLevelFriends(Clone)/FriendIcon") != null)
-            .ToDictionary(b => b.name, b => b.transform.Find("ThisLevelFriends(Clone)/FriendIcon/Name").GetComponent<Text>().text);
+        var icons = Object.FindObjectsOfType<LevelBtn>(true).Where(b => b.transform.Find("ThisLevelFriends/FriendIcon") != null)
+            .ToDictionary(b => b.name, b => b.transform.Find("ThisLevelFriends/FriendIcon/Name").GetComponent<Text>().text);
         Assert.Equal("Anna", icons["Level4"]);
         Assert.Equal("Chloe", icons["Level15"]);
+        Assert.Equal(2, icons.Count);
         Assert.False(UIStartPanel.instance.btnFacebook.gameObject.activeSelf);
         Play.Do("click BtnSetting");
         Host.Run(0.1f);

@@ -109,6 +109,9 @@ public class ScreenTests : IDisposable
         Host.Run(1);
         Assert.False(map.gameObject.activeSelf);
         Assert.StartsWith("Level 5 |", Play.Do("show"));
+        Play.Do("call Level5.LevelBtn.GoToLevel1");  // the other handler plays the same level
+        Host.Run(1);
+        Assert.StartsWith("Level 5 |", Play.Do("show"));
         Restart();  // the map shows again at start, its bonus already given
         Host.Run(1);
         Assert.Equal((coins + 50, bulbs + 1), (Data.Coin, Data.BulbTip));
@@ -136,6 +139,10 @@ public class ScreenTests : IDisposable
         Assert.Equal(new[] { false, true, true, true, true }, chapter.lockImages.Select(l => l.enabled));
         Assert.Equal(1f, chapter.chapterGroups[0].fillAmount);
         Assert.Equal(1 / 18f, chapter.chapterGroups[1].fillAmount, 4);
+        var icons = new System.Collections.Generic.List<Sprite>();  // the bundle read at start reads again
+        chapter.StartCoroutine(LoadAssetBundleTest.instants.LoadPic("guoguan.asset", icons));
+        Host.Run(0.1f);
+        Assert.Equal(ChapterManager.instance.sprGroupIcon.Count, icons.Count);
     }
 
     [Fact]
@@ -198,9 +205,13 @@ public class ScreenTests : IDisposable
         Shows(help.H2, 2, help.HZUO1, help.HYOU1);
         Play.Do("click BtnBonus");
         Shows(help.B1, 6, help.BZUO2, help.BYOU1);
-        Assert.False(help.HOW.activeSelf);
+        Assert.False(help.HOW.activeSelf || help.H2.activeSelf);  // no How page left behind
         Play.Do("click BonusRight");
         Shows(help.B2, 7, help.BZUO1, help.BYOU2);
+        Play.Do("click BtnHow");  // nor B2: the left arrow moves How's pages
+        Play.Do("click HowRight");
+        Play.Do("click HowLeft");
+        Shows(help.H1, 1, help.HZUO2, help.HYOU1);
 
         // the carousel: the page shown is listObj[0], in the middle, its dot black
         Play.Do("click BtnPages");
@@ -230,6 +241,12 @@ public class ScreenTests : IDisposable
         Play.Do("call HelpChangeAnim.OnEndDrag -5,0");
         Host.Run(1);
         Shown("Page1");
+        Play.Do("click BtnRight");  // a drag begun while the pages move is ignored
+        Play.Do("call HelpChangeAnim.OnBeginDrag 0,0");
+        Play.Do("call HelpChangeAnim.OnDrag 100,0");
+        Play.Do("call HelpChangeAnim.OnEndDrag 100,0");
+        Host.Run(1);
+        Shown("Page2");
     }
 
     [Fact]
@@ -457,6 +474,10 @@ public class ScreenTests : IDisposable
         Play.Do("call Tools.LoadSpriteByUrl file://" + png + ".missing null FriendIcon/Icon");
         Host.Run(0.1f);
         Assert.Same(loaded, icon.sprite);
+        Sprite got = null;
+        Tools.instance.LoadSpriteByUrl("file://" + png, s => got = s);  // no image: the caller gets it
+        Host.Run(0.1f);
+        Assert.Equal(3, got.texture.width);
         File.Delete(png);
 
         Material blur = Obj("BlurImage").GetComponent<Image>().material;

@@ -1,7 +1,8 @@
 // Stand-in for Unity's web requests and asset bundles (UnityEngine.WWW, UnityEngine.Networking,
 // UnityEngine.AssetBundle): file: URLs and plain paths are read from disk; http(s) and anything
 // unreachable report an error (there is no network). A request completes on the next frame.
-// Placeholder asset bundles are text files, one sprite name a line.
+// Placeholder asset bundles are text files, one sprite name a line; as in Unity, a bundle loads
+// again only after Unload.
 using System;
 using System.IO;
 using System.Linq;
@@ -40,7 +41,12 @@ namespace UnityEngine
 
     public class AssetBundle : Object
     {
+        internal static readonly System.Collections.Generic.HashSet<string> loaded = new System.Collections.Generic.HashSet<string>();
+        static AssetBundle() { Host.Resetting += () => loaded.Clear(); }
         internal string[] names;
+        internal string files;
+
+        public void Unload(bool unloadAllLoadedObjects) { loaded.Remove(files); }
 
         /// <summary>Blank sprites named by the bundle's lines, in order; no other assets.</summary>
         public T[] LoadAllAssets<T>() where T : Object =>
@@ -57,7 +63,7 @@ namespace UnityEngine
 
 namespace UnityEngine.Networking
 {
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         string url;
         public DownloadHandler downloadHandler { get; set; }
@@ -81,6 +87,8 @@ namespace UnityEngine.Networking
             });
             return op;
         }
+
+        public void Dispose() { downloadHandler = null; }
 
         /// <summary>
         /// The file a URL names (file:, jar:file://...!/assets/ from StreamingAssets, or a plain
@@ -125,8 +133,14 @@ namespace UnityEngine.Networking
         internal override void Receive(byte[] bytes)
         {
             base.Receive(bytes);
+            if (!AssetBundle.loaded.Add(text))
+            {
+                Debug.LogError("The AssetBundle can't be loaded because another AssetBundle with the same files is already loaded.");
+                return;
+            }
             assetBundle = new AssetBundle
             {
+                files = text,
                 names = text.Split('\n').Select(l => l.Trim()).Where(l => l.Length > 0).ToArray()
             };
         }
