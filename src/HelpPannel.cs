@@ -285,9 +285,25 @@ public class HelpPannel : MonoBehaviour
     }
     public void Close()
     {
-        // The close animations hide both panels when they end; the pages stay as they are until a
-        // section opens again.
+        // The close animations start before both panels are deactivated.
         AnimTool.instance.ScaleClose(HOW.gameObject);
         AnimTool.instance.ScaleClose(BON.gameObject);
+        HOW.gameObject.SetActive(false);
+        BON.gameObject.SetActive(false);
+        H1.gameObject.SetActive(false);
+        H2.gameObject.SetActive(false);
+        H3.gameObject.SetActive(false);
+        H4.gameObject.SetActive(false);
+        H5.gameObject.SetActive(false);
+        B1.gameObject.SetActive(false);
+        B2.gameObject.SetActive(false);
+        HZUO1.gameObject.SetActive(false);
+        HZUO2.gameObject.SetActive(false);
+        HYOU1.gameObject.SetActive(false);
+        HYOU2.gameObject.SetActive(false);
+        BZUO1.gameObject.SetActive(false);
+        BZUO2.gameObject.SetActive(false);
+        BYOU1.gameObject.SetActive(false);
+        BYOU2.gameObject.SetActive(false);
     }
 }
