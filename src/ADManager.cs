@@ -86,6 +86,15 @@ public class ADManager : MonoBehaviour
 		}
 	}
 
+	// The SDK's events are static: a destroyed manager must not be called again.
+	void OnDestroy()
+	{
+		Chartboost.didCacheInterstitial -= didCacheInterstitial;
+		Chartboost.didFailToLoadInterstitial -= didFailToLoadInterstitial;
+		Chartboost.didCacheRewardedVideo -= OnCacheVideo;
+		Chartboost.didCompleteRewardedVideo -= OnRewardUser;
+	}
+
 	#region Interstitial
 	private void didCacheInterstitial(CBLocation location)
 	{

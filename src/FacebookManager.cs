@@ -107,10 +107,10 @@ public class FacebookManager : MonoBehaviour
 
     private void SelectPlayerInfoResult(IResult result)
     {
-        if (result != null)
+        if (result != null && string.IsNullOrEmpty(result.Error))
         {
             // Expects id, name and picture.data.url in the response; a missing key throws
-            // KeyNotFoundException.
+            // KeyNotFoundException. A failed request saves nothing.
             var dic = (Dictionary<string, object>)result.ResultDictionary;
 
             dicPlayer = dic;
@@ -156,7 +156,7 @@ public class FacebookManager : MonoBehaviour
 
     private void SelectFriendsInfoResult(IResult result)
     {
-        if (result != null)
+        if (result != null && string.IsNullOrEmpty(result.Error))
         {
             var dic = (Dictionary<string, object>)result.ResultDictionary;
 
@@ -172,7 +172,7 @@ public class FacebookManager : MonoBehaviour
             }
         }
 
-        // Runs even when result is null, so the player is still added to the list.
+        // Runs even when result is null or an error, so the player is still added to the list.
         StartCoroutine(DelayInsertPlayer());
     }
 
@@ -182,8 +182,12 @@ public class FacebookManager : MonoBehaviour
         // this waits forever.
         yield return new WaitUntil(() =>dicPlayer!=null);
 
-        // With the player at index 0, GetFriendById also finds the player's own entry.
-        listFriends.Insert(0, dicPlayer);
+        // With the player at index 0, GetFriendById also finds the player's own entry. A wait left
+        // from a failed login ends with the next one's answer, so the player is added once.
+        if (!listFriends.Contains(dicPlayer))
+        {
+            listFriends.Insert(0, dicPlayer);
+        }
 
         Debug.Log("已将自己加入到 朋友列表中");
 
@@ -336,8 +340,8 @@ public class FacebookManager : MonoBehaviour
         {
             yield return www;
 
-            // Stops without touching the Image when no texture came back.
-            if (www.texture == null)
+            // Stops without touching the Image when the download failed.
+            if (www.error != null)
             {
                 Debug.Log("图片为 空  ");
                 yield break;
@@ -417,8 +421,6 @@ public class FacebookManager : MonoBehaviour
         yield return uwr.SendWebRequest();
 
         yield return new WaitUntil(() => { return uwr.isDone; });
-
-        Texture2D tempPic = new Texture2D(512, 512); ;
 
         if (uwr.error == null)
         {

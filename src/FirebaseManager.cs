@@ -93,6 +93,16 @@ public class FirebaseManager : MonoBehaviour
 
         SaveWeakRank();
 
+        // The database's events outlive this object: a destroyed manager must not hear them.
+        if (dataManagerRef != null)
+        {
+            dataManagerRef.ValueChanged -= GetDataManagerInfo;
+        }
+        if (leaderBoardQuery != null)
+        {
+            leaderBoardQuery.ValueChanged -= HandleValueChanged;
+        }
+
         if (th != null)
         {
             th.Abort();
@@ -322,9 +332,15 @@ public class FirebaseManager : MonoBehaviour
         return xx;
     }
 
+    private int lastWeakLoaded = -1;
+
     public List<FireBasePlayerData> GetLastWeakLeaderBoard()
     {
-        LoadLeaderBoard(lastWeakLeaderBoard, GetPreWeak(2));
+        if (lastWeakLoaded != GetPreWeak(1))
+        {
+            lastWeakLoaded = GetPreWeak(1);
+            LoadLeaderBoard(lastWeakLeaderBoard, lastWeakLoaded);
+        }
 
         return lastWeakLeaderBoard;
     }
@@ -563,7 +579,8 @@ public class FirebaseManager : MonoBehaviour
     string NoticeToString(GetNotice _notice)
     {
         string _result = string.Empty;
-        _result = _notice.noticeNub + "_" + _notice.bounsType + "_" + _notice.bounsCount.ToString() + "_" + _notice.bounsUseTime.ToString() + "_" + _notice.noticeFrom + "_" + _notice.noticeValue + "_" + _notice.picURL;
+        // '_' parts the fields, so a '_' inside a text or link is kept as '‗' and read back as '_'.
+        _result = _notice.noticeNub + "_" + _notice.bounsType + "_" + _notice.bounsCount.ToString() + "_" + _notice.bounsUseTime.ToString() + "_" + _notice.noticeFrom.Replace('_', '‗') + "_" + _notice.noticeValue.Replace('_', '‗') + "_" + _notice.picURL.Replace('_', '‗');
         return _result;
     }
 
@@ -580,11 +597,11 @@ public class FirebaseManager : MonoBehaviour
         _notice.bounsType = _strArray[1];
         _notice.bounsCount = int.Parse(_strArray[2]);
         _notice.bounsUseTime = int.Parse(_strArray[3]);
-        _notice.noticeFrom = _strArray[4];
-        _notice.noticeValue = _strArray[5];
+        _notice.noticeFrom = _strArray[4].Replace('‗', '_');
+        _notice.noticeValue = _strArray[5].Replace('‗', '_');
         if (_strArray.Length > 6)
         {
-            _notice.picURL = _strArray[6];
+            _notice.picURL = _strArray[6].Replace('‗', '_');
         }
         return _notice;
     }
@@ -604,14 +621,19 @@ public class FirebaseManager : MonoBehaviour
             DatabaseReference _dataBaseRe = FirebaseDatabase.DefaultInstance.GetReference("datamanager");
             if (_dataBaseRe != null)
             {
-                _dataBaseRe.ValueChanged += (object sender, ValueChangedEventArgs valueChanger) => GetDataManagerInfo(sender, valueChanger);
+                dataManagerRef = _dataBaseRe;
+                _dataBaseRe.ValueChanged += GetDataManagerInfo;
             }
         }
 
         var _dataBase = FirebaseDatabase.DefaultInstance.RootReference;
 
-        _dataBase.OrderByChild("score").ValueChanged += (sender2, e2) => HandleValueChanged(sender2, e2);
+        leaderBoardQuery = _dataBase.OrderByChild("score");
+        leaderBoardQuery.ValueChanged += HandleValueChanged;
     }
+
+    private DatabaseReference dataManagerRef;
+    private Query leaderBoardQuery;
 
     // 完成该转换
     void HandleValueChanged(object sender, ValueChangedEventArgs e2)
@@ -832,12 +854,19 @@ public class FirebaseManager : MonoBehaviour
 
         if (string.Compare(_version, version) != 0)      // 过去得版本  变更
         {
+            string _vers = PlayerPrefs.GetString("versionDifrient" + _version, string.Empty);
+            if (!string.IsNullOrEmpty(_vers))
+            {
+                return;
+            }
             gen_GetEmail(_value.Child("versionDifrient"));
+            PlayerPrefs.SetString("versionDifrient" + _version, "1");
         }
         else
         {
-            string _vers = PlayerPrefs.GetString("versionNow", string.Empty);
-            if (string.IsNullOrEmpty(_vers))
+            // Sent once, and only when the server has a notice for this version.
+            string _vers = PlayerPrefs.GetString("versionNow" + _version, string.Empty);
+            if (!string.IsNullOrEmpty(_vers) || _value.Child("versionNow" + _version).Value == null)
             {
                 return;
             }
@@ -985,13 +1014,13 @@ public class FirebaseManager : MonoBehaviour
     }
 
     /// <summary>
-    /// On apply  执行 两次  会多出  一次   禁用该按钮
+    /// Writes the player's record a second later; calls within that second write it once.
     /// </summary>
     public void UpdateScoreAndLevel()
     {
-        StopCoroutine(Test());
+        StopCoroutine("Test");
 
-        StartCoroutine(Test());
+        StartCoroutine("Test");
     }
 
     IEnumerator Test()

@@ -35,6 +35,10 @@ public class PlayerRank : MonoBehaviour {
         }
 
         string strName = _name;
+        if (string.IsNullOrEmpty(strName))
+        {
+            strName = "User";
+        }
         // Names of 12 or more characters are cut to their first 10, while an 11-character name is
         // shown whole.
         if (strName.Length > 11)

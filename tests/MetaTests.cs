@@ -129,6 +129,9 @@ public class MetaTests
         Play.Do("click BtnFriendRank");
         Assert.Equal(new[] { "ID:Chloe", "ID:Ben", "ID:Anna", "ID:Sam" },
             rank.otherRanks.Where(r => r.gameObject.activeSelf).Select(r => r.txtRankName.text));
+        Assert.Equal("4", rank.myRanks.txtRankNum.text);   // the player, last among friends
+        rank.otherRanks[0].SetRank("", null, "5");          // an entry without a name
+        Assert.Equal("ID:User", rank.otherRanks[0].txtRankName.text);
 
         // a week later: this week's board is last week's, and the rank reward is due
         var fm = FirebaseManager.instance;
@@ -153,6 +156,11 @@ public class MetaTests
         // the reward is checked as the scene starts, before the server answers: the rank is not known
         // and the reward is the one for any other rank, 2 choose tips
         Assert.Contains("RewardNum: ×2", box);
+
+        Db("Leaders" + lastWeek + "/p1").SetValueAsync(new Dictionary<string, object> { { "id", "p1" }, { "name", "Ivy" }, { "iconUrl", "" }, { "recordLevel", 2 }, { "score", 70 } });
+        var board = FirebaseManager.instance.GetLastWeakLeaderBoard();
+        Host.Step();
+        Assert.Equal("Ivy", board.Single().name);   // last week's board on the server
     }
 
     [Fact]
@@ -173,6 +181,20 @@ public class MetaTests
         Assert.Equal("2", MailCount);   // the welcome notice was not sent again
         Play.Do("click BtnMail");
         Assert.Contains("Detail: A new version is out. Please update!", Show("Mail"));
+        Db("datamanager/facebook").SetValueAsync("no");
+        Host.Run(6);
+        Assert.Equal("2", MailCount);   // not sent again on a later change
+        Db("datamanager/versions").SetValueAsync(new Dictionary<string, object> { { "value", "1.18" },
+            { "versionNow1.18", new Dictionary<string, object> { { "bounsType", "coin" }, { "bounsCount", 5 }, { "noticeValue", "Up to date" } } } });
+        Host.Run(6);
+        Db("datamanager/facebook").SetValueAsync("yes");
+        Host.Run(6);
+        Assert.Equal("3", MailCount);   // this version's notice, once
+        Host.LoadScene("Start");        // the scene loads again: its new manager takes the notices
+        Host.Run(3);
+        Db("datamanager/notice/all_5").SetValueAsync(new Dictionary<string, object> { { "bounsType", "coin" }, { "bounsCount", 5 }, { "noticeValue", "After" } });
+        Host.Run(6);
+        Assert.Equal(1, Mails("After"));
     }
 
     [Fact]
@@ -201,6 +223,16 @@ public class MetaTests
         Play.Do("swipe EAT");
         Play.Do("swipe TEA");   // the level is done: 6 points
         Host.Run(3);
+        string file = Facebook.Unity.FB.UserFile;
+        System.IO.TextWriter console = System.Console.Out, log = new System.IO.StringWriter();
+        System.Console.SetOut(log);
+        Play.Do("click Start/BtnFacebook");
+        Facebook.Unity.FB.UserFile = file + ".gone";   // signed in, then the profile and friends requests fail
+        Host.Run(3);
+        System.Console.SetOut(console);
+        Assert.DoesNotContain("Exception", log.ToString());
+        Assert.True(UIStartPanel.instance.btnFacebook.gameObject.activeSelf);   // nothing saved: the player tries again
+        Facebook.Unity.FB.UserFile = file;
         Play.Do("click Start/BtnFacebook");
         Host.Run(3);
         const string me = "100000000000001";
@@ -240,6 +272,12 @@ public class MetaTests
         Host.Run(3);
         Assert.Equal(coins + 25, GameData.instance.Coin);
         Assert.Equal((coins + 25).ToString(), CoinAndScorePanel.instance.txtCoin.text);
+        Host.LoadScene("Start");    // the scene loads again: one manager hears the video
+        Host.Run(3);
+        coins = GameData.instance.Coin;
+        Play.Do("call ADManager.ShowRewardVideo");
+        Host.Run(3);
+        Assert.Equal(coins + 25, GameData.instance.Coin);
 
         Play.Do("call ADManager.ClearAds");
         Play.Do("call ADManager.ShowInterstitial");
@@ -372,9 +410,11 @@ public class MetaTests
 
         // a notice not yet in the mailbox when the game closes comes with the next start
         Db("datamanager/notice/all_9").SetValueAsync(new Dictionary<string, object> { { "bounsType", "coin" }, { "bounsCount", 5 }, { "noticeValue", "Kept" } });
+        Db("datamanager/notice/all_10").SetValueAsync(new Dictionary<string, object> { { "bounsType", "coin" }, { "bounsCount", 5 }, { "noticeValue", "Kept_too" }, { "picURL", "file:///a_b.png" } });
         Host.Run(0.1f);
         Restart(6);
         Assert.Equal(1, Mails("Kept"));
+        Assert.Equal("file:///a_b.png", MailManager.instance.messageParent.GetComponentsInChildren<MailMessage>(true).Single(m => m.txtDetail.text == "Kept_too").iconUrl);
 
         // "all_N_yes" comes with every change, "<id>_N" once and only to that player, who answers
         Db("datamanager/notice/all_2_yes").SetValueAsync(new Dictionary<string, object> { { "bounsType", "coin" }, { "bounsCount", 5 }, { "noticeValue", "Again" } });
