@@ -422,6 +422,8 @@ public class FacebookManager : MonoBehaviour
 
         yield return new WaitUntil(() => { return uwr.isDone; });
 
+        Texture2D tempPic = new Texture2D(512, 512); ;
+
         if (uwr.error == null)
         {
             Texture2D tex = new Texture2D(512, 512);
