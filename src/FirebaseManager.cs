@@ -786,6 +786,7 @@ public class FirebaseManager : MonoBehaviour
     void gen_GetEmail(DataSnapshot _value)
     {
         GetNotice _notice = new GetNotice();
+        _notice.noticeNub = _value.Key.Replace('_', '-');   // the notice's key, without the mail format's separator
         foreach (var item in _value.Children)
         {
             switch (item.Key.ToString())

@@ -321,8 +321,9 @@ public class GameData : MonoBehaviour
     }
     private void Update()
     {
-        // Key shortcuts: C wipes every PlayerPrefs key, O adds 100 coins, M sends a 20-coin mail
-        // 95% of the time.
+        // Key shortcuts of a development build: C wipes every PlayerPrefs key, O adds 100 coins, M
+        // sends a 20-coin mail 95% of the time.
+        if (!Debug.isDebugBuild) return;
         if (Input.GetKeyDown(KeyCode.C))
         {
             PlayerPrefs.DeleteAll();
@@ -360,16 +361,15 @@ public class GameData : MonoBehaviour
     }
 
     /// <summary>
-    /// 计算DayOfYear的总分钟数，用于跨天的时间计算
+    /// 计算自公元1年起的总分钟数，用于跨天、跨年的时间计算
     /// </summary>
     /// <param name="dateTime"></param>
     /// <returns></returns>
     public int GetDayOfYearTotalMinutes(DateTime dateTime)
     {
-        // Minute index within the year: day 2 at 01:30 gives 2*1440+90 = 2970. It resets to small
-        // values after the year ends, so a saved end time from late December compares as far in
-        // the future against an early-January "now".
-        return (int)(dateTime.DayOfYear * 1440 + dateTime.TimeOfDay.TotalMinutes);
+        // Minutes since 0001-01-01, so the count keeps growing across the end of a year and a saved
+        // end time from late December still compares as past against an early-January "now".
+        return (int)(dateTime - DateTime.MinValue).TotalMinutes;
     }
     /// <summary>
     /// 获得普通道具（铅笔）时间延长
@@ -386,12 +386,11 @@ public class GameData : MonoBehaviour
         // A positive span means the boost is still running; zero or negative means it expired and
         // the grant starts from now.
         TimeSpan timeSpan = GetRunTimeByDate(normalTipCutOffTime);
-        // Only the Minutes component of the remaining span is added, not TotalMinutes: with 1h20m
-        // left and 30 granted, the result is 30+20 = 50 minutes, so whole hours left over are
-        // dropped.
-        int value = timeSpan.TotalSeconds <= 0 ? minute : minute + timeSpan.Minutes;
+        // The whole remaining span is added: with 1h20m left and 30 granted, the result is
+        // 30+80 = 110 minutes.
+        int value = timeSpan.TotalSeconds <= 0 ? minute : minute + (int)timeSpan.TotalMinutes;
         normalTipCutOffTime = DateTime.Now.AddMinutes(value);
-        // The end time is persisted as day-of-year minutes, so the DateTime fields can be rebuilt
+        // The end time is persisted as a minute count, so the DateTime fields can be rebuilt
         // in Start after a restart.
         NormalTipCutOffEndTime = GetDayOfYearTotalMinutes(normalTipCutOffTime);
     }
@@ -406,7 +405,7 @@ public class GameData : MonoBehaviour
             return;
         }
         TimeSpan timeSpan = GetRunTimeByDate(rangeTipCutOffTime);
-        int value = timeSpan.TotalSeconds <= 0 ? minute : minute + timeSpan.Minutes;
+        int value = timeSpan.TotalSeconds <= 0 ? minute : minute + (int)timeSpan.TotalMinutes;
         rangeTipCutOffTime = DateTime.Now.AddMinutes(value);
         RangeTipCutOffEndTime = GetDayOfYearTotalMinutes(rangeTipCutOffTime);
     }
@@ -421,7 +420,7 @@ public class GameData : MonoBehaviour
             return;
         }
         TimeSpan timeSpan = GetRunTimeByDate(chooseTipCutOffTime);
-        int value = timeSpan.TotalSeconds <= 0 ? minute : minute + timeSpan.Minutes;
+        int value = timeSpan.TotalSeconds <= 0 ? minute : minute + (int)timeSpan.TotalMinutes;
         chooseTipCutOffTime = DateTime.Now.AddMinutes(value);
         ChooseTipCutOffEndTime = GetDayOfYearTotalMinutes(chooseTipCutOffTime);
     }
@@ -706,8 +705,8 @@ public class GameData : MonoBehaviour
         }
         set
         {
-            // Appends one Id per assignment, like FinishTaskId.
-            dailyTaskIds += dailyTaskIds.Length == 0 ? value : "," + value;
+            // Appends one Id per assignment, like FinishTaskId; an empty value clears the list.
+            dailyTaskIds = value.Length == 0 ? value : dailyTaskIds + (dailyTaskIds.Length == 0 ? value : "," + value);
             dailyListTaskId.Add(value);           
             PlayerPrefs.SetString("dailyTaskIds", dailyTaskIds);
         }
@@ -754,7 +753,7 @@ public class GameData : MonoBehaviour
     /// </summary>
     public void ClearDailyTask()
     {
-        // Resets through the setters so zeros are saved; dailyTotalScore is not reset here.
+        // Resets through the setters so zeros are saved.
         HideWordDailyBonus = default(int);
         DailyGoodCombo = default(int);
         DailyGreatCombo = default(int);
@@ -762,6 +761,7 @@ public class GameData : MonoBehaviour
         DailyAmazingCombo= default(int);
         DailyUnbelievableCombo= default(int);
         DailyOutstandingCombo= default(int);
+        DailyTotalScore = default(int);
         // The field is cleared but the saved "dailyTaskIds" key is not rewritten until the next
         // append.
         dailyTaskIds = string.Empty;

@@ -34,8 +34,7 @@ public class MailManager : UIPanelBase {
     }
 
     /// <summary>
-    /// Unread mail is written only here, so mail added in a session is lost if the object is never
-    /// destroyed, for example when the process is killed.
+    /// Unread mail is also written on each change (SaveMessageData), so a killed process keeps it.
     /// </summary>
     private void OnDestroy() {
         //保存未读取的邮件
@@ -64,7 +63,9 @@ public class MailManager : UIPanelBase {
                 return;
             }
         }
-        AddMessage(new RewardData(getNotice.rewardType, getNotice.bounsCount, getNotice.bounsUseTime), getNotice.noticeFrom, getNotice.noticeValue, getNotice.picURL);
+        AddMessage(new RewardData(getNotice.rewardType, getNotice.bounsCount, getNotice.bounsUseTime), getNotice.noticeFrom, getNotice.noticeValue, getNotice.picURL, false);
+        messageParent.GetChild(messageParent.childCount - 1).GetComponent<MailMessage>().massageNub = getNotice.noticeNub;
+        SaveMessageData();
     }
     /// <summary>
     /// Restores a saved mail without calling UpdateUI or saving, so the caller must update the
@@ -101,10 +102,9 @@ public class MailManager : UIPanelBase {
             }
         }
 
-        // When no mail is left the key is not rewritten. LoadNoReadMail clears it after reading,
-        // so mail does not come back.
+        // Written even when no mail is left, so claimed mail does not come back.
+        PlayerPrefs.SetString("NoReadMail", strNoReadMail);
         if (!string.IsNullOrEmpty(strNoReadMail)) {
-            PlayerPrefs.SetString("NoReadMail", strNoReadMail);
             Debug.Log("已保存 未读邮件 " + strNoReadMail);
         }
 
@@ -119,11 +119,12 @@ public class MailManager : UIPanelBase {
             if (string.IsNullOrEmpty(strMails[i])) continue;
             AddMessage(strMails[i]);
         }
-        // Clearing after the restore stops the same mails from being added again on the next Init.
-        PlayerPrefs.SetString("NoReadMail", string.Empty);
+        // Saved again at once, so the restored mails stay stored until they are claimed.
+        SaveNoReadMail();
     }
 
     public void SaveMessageData() {
+        SaveNoReadMail();
     }
 
     public void LoadMessageData() {

@@ -101,6 +101,10 @@ public class MailMessage : MonoBehaviour {  //Message 的具体内容的挂载�
         if (strS.Length > 6) {
             this.iconUrl = strS[6];
         }
+        imgIcon.sprite = MailManager.instance.sprMsgDefaultIcon;
+        if (iconUrl != string.Empty) {
+            FacebookManager.instance.LoadSpriteByUrl(iconUrl, imgIcon.sprite, imgIcon);
+        }
 
 
     }

@@ -51,6 +51,8 @@ public class MyTask : MonoBehaviour
     /// </summary>
     public void OnBtnClaim()
     {
+        // The entry stays on screen for half a second; a second tap in that time claims nothing.
+        btnClaim.interactable = false;
         SoundManager.instance.PlayClip("btnCollect");
         //领取每日任务的时候
         if (Id >= 100 && UITaskPanel.instance.dailyTaskId != 0)

@@ -54,9 +54,9 @@ public class Timer : MonoBehaviour
             transform.parent.gameObject.SetActive(true);
             TotalTime = 86400;
         }
-        // Time holds the day of year after the panel was closed, so the panel stays hidden for the
-        // rest of that day.
-        if (System.DateTime.Now.DayOfYear > time)
+        // Time holds the day (counted from 0001-01-01) after the panel was closed, so the panel
+        // stays hidden for the rest of that day, also across the end of a year.
+        if ((System.DateTime.Now - System.DateTime.MinValue).Days > time)
         {
 
         }
@@ -104,7 +104,7 @@ public class Timer : MonoBehaviour
         {
             AnimTool.instance.MoveClose(transform.parent.gameObject, Vector3.left * 0, 0);
             // The day after today is saved so the check in Start hides the panel until then.
-            Time = System.DateTime.Now.DayOfYear + 1;
+            Time = (System.DateTime.Now - System.DateTime.MinValue).Days + 1;
         }
     }
 }

@@ -168,9 +168,8 @@ public class UITaskPanel : UIPanelBase
         GameData.instance.DailyTaskIds = string.Empty;
         PlayerPrefs.SetString("dailyTaskIds", GameData.instance.DailyTaskIds);
 
-        // Each pass overwrites DailyTaskIds instead of appending to it. After the loop it holds
-        // only the last remaining id, or stays empty when none remain. Only the empty value is
-        // written to PlayerPrefs here.
+        // The empty value clears the saved ids; each pass then appends one remaining id, so the
+        // saved list holds today's ids that are still unclaimed.
         for (int i = 0; i < ListTaskData.Count; i++)
         {
             GameData.instance.DailyTaskIds = ListTaskData[i].ToString();
@@ -404,10 +403,13 @@ public class UITaskPanel : UIPanelBase
 
             GameData.instance.ClearDailyTask();
 
+            // Yesterday's rows restored above are hidden again before today's draw.
+            for (int i = 0; i < ListTaskData.Count; i++)
+                GetTaskById(ListTaskData[i]).gameObject.SetActive(false);
             ListTaskData.Clear();
             // Three distinct ids are drawn from the remaining pool of eight. Only the first two
-            // rows are made visible. DailyTaskIds is overwritten each time, so it ends up holding
-            // only the third id.
+            // rows are made visible. DailyTaskIds gains each id, so it holds all three and the
+            // restore on a later start shows the first two.
             dailyTaskId = ListTaskDataId[Random.Range(0, ListTaskDataId.Count)];
             ListTaskDataId.Remove(dailyTaskId);
             ListTaskData.Add(dailyTaskId);
@@ -448,8 +450,8 @@ public class UITaskPanel : UIPanelBase
                 myTask = GetTaskById(arrTaskId[i]);
 
                 // Ids already destroyed on an earlier call are no longer in ListTask, so they are
-                // skipped.
-                if (myTask == null)
+                // skipped; so are daily ids (100 and up), which may be drawn again on a later day.
+                if (myTask == null || arrTaskId[i] >= 100)
                     continue;
 
                 ListTask.Remove(myTask);

@@ -67,6 +67,7 @@ public class MetaTests
         Assert.True(bonus.btnClaim.gameObject.activeSelf && UITaskPanel.instance.Quest.activeSelf);
         int coins = GameData.instance.Coin, bulbs = GameData.instance.BulbTip;
         Play.Do("click BtnClaim");
+        Play.Do("click BtnClaim");                  // a second tap while the row is still shown
         Host.Run(1.5f);
         Assert.Equal(coins + 35, GameData.instance.Coin);
         Assert.Equal(bulbs + 1, GameData.instance.BulbTip);
@@ -98,6 +99,11 @@ public class MetaTests
 
         Restart(6);
         Assert.Equal("1", MailCount);
+        PlayerPrefs.Save();     // the system kills the game: no OnDestroy
+        Scenes.Boot(Play.Prefs);
+        Host.Run(6);
+        Assert.Equal("1", MailCount);
+        Assert.Equal("mailIcon", MailManager.instance.messageParent.GetComponentInChildren<MailMessage>(true).imgIcon.sprite?.name);
         Play.Do("click BtnMail");
         Host.Run(0.5f);
         box = Show("Mail");
@@ -332,10 +338,12 @@ public class MetaTests
         Assert.True(good.btnClaim.gameObject.activeSelf && !good.btnGo.gameObject.activeSelf);
         Assert.Equal("60/100", Quest("complete 100 Good combos!").txtTaskslider.text);
         Assert.True(Quest("complete 100 Good combos!").btnGo.gameObject.activeSelf);
-        string[] today = Object.FindObjectsOfType<MyTask>().Where(t => t.Id >= 100).Select(t => t.txtTaskDetail.text).OrderBy(x => x).ToArray();
-        Assert.Equal(2, today.Length);
+        int[] Daily() => Object.FindObjectsOfType<MyTask>(true).Where(t => t.Id >= 100 && t.gameObject.activeSelf).Select(t => t.Id).OrderBy(x => x).ToArray();
         good.OnBtnClaim();
+        Object.FindObjectsOfType<MyTask>().First(t => t.Id >= 100).OnBtnClaim();
         Host.Run(1);
+        string[] today = Object.FindObjectsOfType<MyTask>().Where(t => t.Id >= 100).Select(t => t.txtTaskDetail.text).OrderBy(x => x).ToArray();
+        Assert.Equal(2, today.Length);      // the day's third quest took the claimed one's place
 
         Restart();      // the same day: the claimed quest stays gone, the daily quests stay
         Play.Do("click BtnQuest");
@@ -344,9 +352,12 @@ public class MetaTests
         Assert.Equal(today, Object.FindObjectsOfType<MyTask>().Where(t => t.Id >= 100).Select(t => t.txtTaskDetail.text).OrderBy(x => x).ToArray());
         Assert.Equal(1, GameData.instance.DailyGoodCombo);
 
+        GameData.instance.TotalScore += 5;
         PlayerPrefs.SetInt("dayOfYearTime", PlayerPrefs.GetInt("dayOfYearTime") - 1);
         Restart();      // a new day: the daily counts start again, the others stay
-        Assert.Equal(0, GameData.instance.DailyGoodCombo);
+        Assert.Equal((0, 0), (GameData.instance.DailyGoodCombo, GameData.instance.DailyTotalScore));
+        // today's first two drawn, yesterday's not, the one claimed yesterday too when drawn again
+        Assert.Equal(PlayerPrefs.GetString("dailyTaskIds").Split(',').Take(2).Select(int.Parse).OrderBy(x => x), Daily());
         Assert.Equal(60, GameData.instance.GoodCombo);
     }
 
@@ -376,15 +387,16 @@ public class MetaTests
         Restart(6);
         Assert.Equal(1, Mails("Kept"));
 
-        // "all_N_yes" comes with every change, "<id>_N" once and only to that player, who answers
+        // "all_N_yes" comes with every change (not twice while unread), "<id>_N" once and only to that player, who answers
         Db("datamanager/notice/all_2_yes").SetValueAsync(new Dictionary<string, object> { { "bounsType", "coin" }, { "bounsCount", 5 }, { "noticeValue", "Again" } });
         Db("datamanager/notice/" + Id + "_3").SetValueAsync(new Dictionary<string, object> { { "bounsType", "chooseTip" }, { "bounsCount", 2 }, { "noticeValue", "Mine" } });
         Db("datamanager/notice/someone_4").SetValueAsync(new Dictionary<string, object> { { "bounsType", "coin" }, { "bounsCount", 5 }, { "noticeValue", "Theirs" } });
         Host.Run(6);
-        int again = Mails("Again");
+        Assert.Equal(1, Mails("Again"));
+        MailManager.instance.messageParent.GetComponentsInChildren<MailMessage>(true).First(m => m.txtDetail.text == "Again").btnEnterMessage.onClick.Invoke();
         Db("datamanager/facebook").SetValueAsync("yes");
         Host.Run(6);
-        Assert.Equal(again + 1, Mails("Again"));
+        Assert.Equal(1, Mails("Again"));
         Assert.Equal(1, Mails("Mine"));
         Assert.Equal(0, Mails("Theirs"));
         Assert.Equal(1, Mails("Kept"));

@@ -49,10 +49,14 @@ public class RuleTests
         gd.HideWordsScore = 0;
         Assert.Equal(limit + 10, gd.hideWordsRewardLimit);
 
-        Assert.Equal(2 * 1440 + 90, gd.GetDayOfYearTotalMinutes(new DateTime(2026, 1, 2, 1, 30, 0)));
+        Assert.Equal(2 * 1440 + 90, gd.GetDayOfYearTotalMinutes(new DateTime(2026, 1, 2, 1, 30, 0)) - gd.GetDayOfYearTotalMinutes(new DateTime(2025, 12, 31)));
         gd.AddChooseTipCutOffTime(30);
         Assert.InRange(gd.ChooseTipCutOffEndTime - gd.GetDayOfYearTotalMinutes(DateTime.Now), 29, 30);
         gd.AddChooseTipCutOffTime(-10);
         Assert.InRange(gd.ChooseTipCutOffEndTime - gd.GetDayOfYearTotalMinutes(DateTime.Now), 29, 30);
+        gd.AddBlueTipCutOffTime(90); gd.AddRangeTipCutOffTime(90); gd.AddChooseTipCutOffTime(90);
+        gd.AddBlueTipCutOffTime(30); gd.AddRangeTipCutOffTime(30); gd.AddChooseTipCutOffTime(30);  // over an hour left: all of it kept
+        Assert.All(new[] { gd.normalTipCutOffTime, gd.rangeTipCutOffTime, gd.chooseTipCutOffTime.AddMinutes(-30) },   // the choose tip had 30 already
+            t => Assert.InRange(gd.GetRunTimeByDate(t).TotalMinutes, 117, 120));
     }
 }

@@ -15,6 +15,12 @@ namespace UnityEngine
         public static void Log(object message) => Console.WriteLine(message);
         public static void LogWarning(object message) => Console.WriteLine(message);
         public static void LogError(object message) => Console.WriteLine(message);
+        /// <summary>A development build: here, one built in the Debug configuration.</summary>
+#if DEBUG
+        public static bool isDebugBuild => true;
+#else
+        public static bool isDebugBuild => false;
+#endif
     }
 
     public enum RuntimePlatform
