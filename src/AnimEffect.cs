@@ -63,8 +63,9 @@ public class AnimEffect : MonoBehaviour
 	void OnDisable()
 	{
 		StopCoroutine("PlayAnim");
-		transform.DOComplete();
+		// The loop is ended before the tweens complete, so their callbacks start no new tween.
 		isLoop = false;
+		transform.DOComplete();
 	}
 
 	private IEnumerator PlayAnim()
@@ -116,7 +117,10 @@ public class AnimEffect : MonoBehaviour
 			{
 				transform.DOScale(Vector3.one * startScaleRate, duringTime).SetEase(Ease.Unset).OnComplete(() =>
 				{
-					DoScale();
+					if (isLoop)
+					{
+						DoScale();
+					}
 				});
 			}
 		});

@@ -22,6 +22,8 @@ public class AnimTool : MonoBehaviour
     /// 滚动字符
     /// </summary>
     float str_singleTime = 0.02f;
+    // The number roll running on each text, so that a new roll can stop it.
+    Dictionary<Text, Coroutine> valueRolls = new Dictionary<Text, Coroutine>();
 
     void Awake()
     {
@@ -205,6 +207,7 @@ public class AnimTool : MonoBehaviour
         isCoinAnim = true;
         // Clamps to the pooled coins; there is never more than one coin per pooled transform.
         coinCount = coinCount < listCoinTrans.Count ? coinCount : listCoinTrans.Count;
+        int landed = 0;
         for (int i = 0; i < coinCount; i++)
         {
             listCoinTrans[i].gameObject.SetActive(true);
@@ -235,10 +238,8 @@ public class AnimTool : MonoBehaviour
                             .OnComplete(()=>
                             {
                                 listCoinTrans[curIndex].gameObject.SetActive(false);
-                                // Completion is tied to the last index, not the last coin to land;
-                                // with random timing earlier coins can still be moving when the
-                                // callback runs.
-                                if(curIndex == coinCount - 1)
+                                // Completion waits for the last coin to land, whichever index it has.
+                                if(++landed == coinCount)
                                 {
                                     Debug.Log("金币已经动画 完成");
                                     isCoinAnim = false;
@@ -417,13 +418,15 @@ public class AnimTool : MonoBehaviour
     /// <param name="times">變化次數</param>
     public void ChangeValue(Text text, long endVal, int times = 25, System.Action call = null)
     {
-        // StopCoroutine with a new iterator instance does not match the running one, so an earlier
-        // roll can keep writing to the same text.
-        StopCoroutine(en_ChangeValue(text, endVal, times, call));
-        StartCoroutine(en_ChangeValue(text, endVal, times, call));
+        // Stops an earlier roll on the same text, so only the latest one writes to it.
+        if (valueRolls.ContainsKey(text) && valueRolls[text] != null)
+        {
+            StopCoroutine(valueRolls[text]);
+        }
+        valueRolls[text] = StartCoroutine(en_ChangeValue(text, endVal, times, call));
     }
 
-    public IEnumerator en_ChangeValue(Text t, float endVal, int times, System.Action call = null)
+    public IEnumerator en_ChangeValue(Text t, long endVal, int times, System.Action call = null)
     {
         // The current text is read back as the start value; commas are stripped and a leading word
         // before a space is kept as a prefix.
@@ -471,14 +474,18 @@ public class AnimTool : MonoBehaviour
         for (int i = 0; i < times; i++)
         {
             int index = i;
-            // Once times passes the string length, index 0 repeats, so the text grows with copies
-            // of the first character.
+            // Once times passes the string length the roll stops; the whole string is shown below.
             if (index >= endVal.Length)
             {
-                index = 0;
+                break;
             }
             t.text += endVal[index].ToString();
             yield return new WaitForSeconds(singleTime);
+        }
+        t.text = endVal;
+        if (call != null)
+        {
+            call();
         }
 
     }

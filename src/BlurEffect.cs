@@ -57,7 +57,10 @@ public class BlurEffect : MonoBehaviour
 		if (renderTex.width != Screen.width / sizeRatio)
 		{
 			renderTex.DiscardContents();
+			Destroy(renderTex);
 			renderTex = new RenderTexture(Screen.width / sizeRatio, Screen.height / sizeRatio, 0);
+			renderCamera.targetTexture = renderTex;
+			rawImage.texture = renderTex;
 		}
 	}
 
@@ -67,7 +70,10 @@ public class BlurEffect : MonoBehaviour
 		if (renderTex.width != Screen.width)
 		{
 			renderTex.DiscardContents();
+			Destroy(renderTex);
 			renderTex = new RenderTexture(Screen.width, Screen.height, 0);
+			renderCamera.targetTexture = renderTex;
+			rawImage.texture = renderTex;
 		}
 	}
 

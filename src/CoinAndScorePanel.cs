@@ -96,7 +96,7 @@ public class CoinAndScorePanel : UIPanelBase {
     public void InitCoiinDisplay()
     {
         transform.parent.GetComponent<Canvas>().sortingOrder = 9;
-        if (coinPos == null)
+        if (coinPos != null)
         {
             coinPos.position = pos;
         }

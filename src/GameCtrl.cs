@@ -218,8 +218,11 @@ public class GameCtrl : MonoBehaviour
             if(id2 != id)
             {
 
-                // Copies the first position before either tween starts, so both letters move to
-                // each other's original place.
+                // Earlier swaps of these letters are finished first, so the positions read are where
+                // they end. The first position is copied before either tween starts, so both letters
+                // move to each other's place.
+                txtTouchs[id].transform.DOComplete();
+                txtTouchs[id2].transform.DOComplete();
                 Vector3 pos = new Vector3(txtTouchs[id].transform.localPosition.x, txtTouchs[id].transform.localPosition.y, txtTouchs[id].transform.localPosition.z);
                 txtTouchs[id].transform.DOLocalMove(txtTouchs[id2].transform.localPosition, 0.5f);
                 txtTouchs[id2].transform.DOLocalMove(pos, 0.5f);

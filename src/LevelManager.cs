@@ -90,8 +90,7 @@ public class LevelManager : MonoBehaviour
         }
         set
         {
-            // Any assigned value, including false, stores 1, so once set IsComplete stays true.
-            PlayerPrefs.SetInt("isComplete", 1);
+            PlayerPrefs.SetInt("isComplete", value ? 1 : 0);
         }
     }
     private void Awake()
@@ -281,9 +280,8 @@ public class LevelManager : MonoBehaviour
             //加入缓存机制，避免重复使用一个关键字
             while (string.IsNullOrEmpty(keyWord) || listGotWords.IndexOf(keyWord) != -1)
             {
-                // Range with int bounds excludes the max, so the last character in the list is
-                // never drawn at random.
-                int _randomInt = UnityEngine.Random.Range(0, listAllLevelChars.Count - 1);
+                // Range with int bounds excludes the max, so any character in the list can be drawn.
+                int _randomInt = UnityEngine.Random.Range(0, listAllLevelChars.Count);
                 keyWord = listAllLevelChars[_randomInt];
             }
         }
@@ -303,7 +301,7 @@ public class LevelManager : MonoBehaviour
         PlayerPrefs.SetInt("X", n + 1);
         if (n >= listAllLevelChars.Count)
         {
-            n = UnityEngine.Random.Range(0, listAllLevelChars.Count - 1);
+            n = UnityEngine.Random.Range(0, listAllLevelChars.Count);
         }
 
         // The post-increment only affects the local copy and has no effect.
@@ -363,9 +361,9 @@ public class LevelManager : MonoBehaviour
             {
                 isRandom = true;
             }
-            // GetLevelKeyWord is called with its default index of 0, so in order mode it walks
-            // from the start of the list past recent picks; the value set just above is replaced.
-            keyWord = GetLevelKeyWord();
+            // In order mode GetLevelKeyWord walks from this level's own key past recent picks; the
+            // value set just above is replaced.
+            keyWord = GetLevelKeyWord(_level);
             listAllSimilarWords = WordTool.instance.GetAllSimilarWords1(keyWord);
             listAllSimilarWords = WordTool.instance.GetRealSimilarWords(listAllSimilarWords);
             if (_level < 100)

@@ -17,20 +17,20 @@ public static class MyExtension {
             a = val / 1000000000;
         }
         if (val / 1000000 > 0) {
-            // Millions are taken modulo 1000000, not 1000, so for billion values m keeps the whole
-            // count of millions.
-            m = (val / (1000000)) % 1000000;
+            // Millions are taken modulo 1000, so for billion values m keeps only the millions.
+            m = (val / (1000000)) % 1000;
         }
         if (val / 1000 > 0) {
             // Float division keeps the thousands fraction, e.g. 12500 gives 12.5.
             n = ((float)val / 1000f) % 1000f;
         }
         if (a != 0) {
-            temp = a.ToString() + '.' + m.ToString() + n.ToString();
+            temp = a.ToString() + '.' + m.ToString("000") + ((int)n).ToString("000");
             b = "B";
         }
         else if (m != 0) {
-            temp = m.ToString() + '.' + n.ToString();
+            // The whole thousands, zero-padded: 1,050,000 gives 1.050, trimmed to 1.05.
+            temp = m.ToString() + '.' + ((int)n).ToString("000");
             b = "M";
         }
         else if (n != 0) {

@@ -78,6 +78,7 @@ public class RewardManager : MonoBehaviour
         
         GameObject temp = new GameObject("temp");
         GameObject objCoin = Instantiate(temp, CoinAndScorePanel.instance.gameObject.transform);
+        Destroy(temp);
         objCoin.transform.SetParent(CoinAndScorePanel.instance.gameObject.transform);
         // Take the world position from _pos, then zero the local z so the icon sits in the panel's
         // plane.

@@ -139,8 +139,8 @@ public class TipPanel : UIPanelBase
 
 
 
-        // Hides the highlight after 2 s. A newer combo can change randAccess before then, and in
-        // that case the newer slot's highlight is the one hidden.
+        // Hides the highlight 2 s after the latest combo; an earlier pending close is dropped.
+        CancelInvoke("Close");
         Invoke("Close", 2f);
     }
     public void Close()

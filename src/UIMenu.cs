@@ -254,10 +254,10 @@ public class UIMenu : MonoBehaviour
 
     public void AddScoreAnim(int oriScore)
     {
-        txtScore.text = oriScore.ToString();
         // Finishing any running text tween first stops an old DOText from overwriting the score
-        // just set.
+        // set next.
         txtScore.DOComplete();
+        txtScore.text = oriScore.ToString();
         txtScore.transform.parent.DOLocalMove(oriScorePos, 0.5f).OnComplete(() =>
         {
             txtScore.DOText(GameCtrl.instance.score.ToString(), 0.5f);

@@ -218,7 +218,11 @@ public class WordTool : MonoBehaviour
         }
 
 
-        listSimilarWords.AddRange(GetAWordSimilarWordsByLetter(oriStr, curListLetter));
+        // An 8-letter word has no longer list, so curListLetter stays null and is skipped.
+        if (curListLetter != null)
+        {
+            listSimilarWords.AddRange(GetAWordSimilarWordsByLetter(oriStr, curListLetter));
+        }
         return listSimilarWords;
     }
 
@@ -254,7 +258,10 @@ public class WordTool : MonoBehaviour
                 listSimilarWords.AddRange(GetAWordSimilarWordsByLetter(oriStr, listLevelWord[i][interval - 1]));
             }
 
-            listSimilarWords.AddRange(GetAWordSimilarWordsByLetter(oriStr, curListLetter));
+            if (curListLetter != null)
+            {
+                listSimilarWords.AddRange(GetAWordSimilarWordsByLetter(oriStr, curListLetter));
+            }
         }
       
         return listSimilarWords;

@@ -125,10 +125,19 @@ public class PlayTests
     {
         Play.Start();
         string before = Wheel();
+        string Slots() => string.Join(" ", GameCtrl.instance.txtTouchs.Where(t => t.gameObject.activeSelf)
+            .Select(t => ((int)Math.Round(t.transform.localPosition.x), (int)Math.Round(t.transform.localPosition.y)).ToString()).OrderBy(p => p));
+        string slots = Slots();
         Play.Do("call UIMenu.OnBtnRandomTouchCharPos");
         Play.Do("wait 0.7");
         Assert.NotEqual(before, Wheel());
         Assert.Equal(Sorted(before), Sorted(Wheel()));
+        for (int i = 0; i < 3; i++)
+        {
+            Play.Do("call GameCtrl.RandomTouchPos");
+            Play.Do("wait 0.7");
+            Assert.Equal(slots, Slots());   // each letter in a slot of its own
+        }
     }
 
     [Fact]
@@ -319,6 +328,23 @@ public class PlayTests
         for (int i = 0; i < 20; i++) Lm.GetLevelKeyWord(i);
         Assert.Equal(19, Lm.listGotWords.Count);
         Assert.Equal(19, Lm.listGotWords.Distinct().Count());
+
+        // a level without saved words takes its own key and builds its words from the word lists
+        WordTool wt = WordTool.instance;
+        wt.listLetter3.AddRange(new[] { "top", "pot", "opt" });
+        wt.listLetter4.AddRange(new[] { "stop", "pots", "spot" });
+        wt.listLetter6.AddRange("planet platen palter plater parent entrap arpent rental antler learnt".Split());
+        wt.listLetter7.AddRange(new[] { "planter", "replant" });
+        wt.listLetter8.AddRange(new[] { "parental", "paternal", "prenatal" });
+        wt.listLevelWord.Add(new List<List<string>> { wt.listLetter3, wt.listLetter4, wt.listLetter5, wt.listLetter6, wt.listLetter7, wt.listLetter8 });
+        all.Add("tops");
+        Lm.listGotWords.Clear();
+        Play.Do("call LevelManager.ResetCurLevel 20");
+        Assert.Equal(("tops", 6), (GameCtrl.instance.levelTouchChars, Lm.listShowWords.Count));
+        all.AddRange(Enumerable.Repeat("zzz", 79));
+        all.Add("parental");
+        Play.Do("call LevelManager.ResetCurLevel 100");   // needs 12 words
+        Assert.Equal(("parental", 15), (GameCtrl.instance.levelTouchChars, Lm.listAllSimilarWords.Count));
     }
 
     [Fact]
@@ -339,6 +365,11 @@ public class PlayTests
         wt.listLetter4.AddRange(new[] { "stop", "pots", "tops", "spot", "lake", "leak", "kale", "moon" });
         wt.listGameLetters.AddRange(new[] { wt.listLetter3, wt.listLetter4, wt.listLetter5, wt.listLetter6, wt.listLetter7, wt.listLetter8 });
         Assert.Equal(new[] { "stop", "lake" }, wt.GetAllLevelChars());
+        // 8 letters: no longer list to read
+        wt.listLetter8.AddRange(new[] { "parental", "paternal", "prenatal" });
+        Assert.Equal(new[] { "stop", "lake", "parental" }, wt.GetAllLevelChars());
+        wt.listLevelWord.Add(wt.listGameLetters);
+        Assert.Equal(3, wt.GetAllSimilarWords1("parental").Count);
     }
 
     [Fact]

@@ -13,6 +13,7 @@ public class RuleTests
         Assert.Equal("12.5K", 12500.ToString2());
         Assert.Equal("1.5M", 1500000.ToString2());
         Assert.Equal("2M", 2000000.ToString2());
+        Assert.Equal(("1.05M", "1.234M"), (1050000.ToString2(), 1234567.ToString2()));
     }
 
     [Fact]

@@ -310,6 +310,14 @@ public class ScreenTests : IDisposable
         Host.Run(4);
         Assert.True(Data.TotalScore > 0);
         Assert.Equal(Data.TotalScore.ToString(), counters.txtScore.text);
+        Vector3 home = counters.transform.position;
+        counters.DisplayCionOnPos(new Vector3(5, 5, 0));
+        counters.InitCoiinDisplay();
+        Assert.Equal(home, counters.transform.position);
+        bool rolled = false;
+        AnimTool.instance.str_ChangeValue(counters.txtScore, "GREAT", 25, () => rolled = true);
+        Host.Run(1);
+        Assert.Equal(("GREAT", true), (counters.txtScore.text, rolled));
 
         PlayerPrefs.SetInt("coin", 2000000);
         PlayerPrefs.SetInt("totalScore", 3500000);
@@ -419,6 +427,15 @@ public class ScreenTests : IDisposable
         var scales = Enumerable.Range(0, 12).Select(_ => { Host.Run(0.1f); return (logo.localScale.x, play.localScale.x); }).ToList();
         Assert.True(scales.Min(s => s.Item1) < 0.95f && scales.Max(s => s.Item1) > 1.05f);
         Assert.True(scales.Min(s => s.Item2) < 0.95f && scales.Max(s => s.Item2) > 1.05f);
+        for (int i = 0; i < 4; i++)   // turned off at points of its pulse, it stays still
+        {
+            Host.Run(0.13f);
+            logo.gameObject.SetActive(false);
+            float off = logo.localScale.x;
+            Host.Run(0.3f);
+            Assert.Equal(off, logo.localScale.x);
+            logo.gameObject.SetActive(true);
+        }
 
         var spine = Obj("Logo").GetComponent<Spine.Unity.SkeletonGraphic>();
         string completed = null;
@@ -460,11 +477,14 @@ public class ScreenTests : IDisposable
         File.Delete(png);
 
         Material blur = Obj("BlurImage").GetComponent<Image>().material;
+        RawImage raw = BlurEffect.instance.GetComponent<RawImage>();
         Play.Do("call BlurEffect.OpenBlurEffect");
         Host.Run(1.1f);
         Assert.Equal(18, blur.GetFloat("_Size"));
+        Assert.Equal((45, 45), (raw.texture.width, BlurEffect.instance.renderCamera.targetTexture.width));
         Play.Do("call BlurEffect.CloceBlurEffect");
         Host.Run(1.1f);
         Assert.Equal(0, blur.GetFloat("_Size"));
+        Assert.Equal((720, 720), (raw.texture.width, BlurEffect.instance.renderCamera.targetTexture.width));
     }
 }
