@@ -419,9 +419,10 @@ public class AnimTool : MonoBehaviour
     public void ChangeValue(Text text, long endVal, int times = 25, System.Action call = null)
     {
         // Stops an earlier roll on the same text, so only the latest one writes to it.
-        if (valueRolls.ContainsKey(text) && valueRolls[text] != null)
+        Coroutine roll;
+        if (valueRolls.TryGetValue(text, out roll) && roll != null)
         {
-            StopCoroutine(valueRolls[text]);
+            StopCoroutine(roll);
         }
         valueRolls[text] = StartCoroutine(en_ChangeValue(text, endVal, times, call));
     }
