@@ -361,26 +361,28 @@ public class LevelManager : MonoBehaviour
             {
                 isRandom = true;
             }
-            // In order mode GetLevelKeyWord walks from this level's own key past recent picks; the
-            // value set just above is replaced.
-            keyWord = GetLevelKeyWord(_level);
+            // In order mode GetLevelKeyWord walks from this level's own key, one place further on for
+            // each retry, past recent picks; the value set just above is replaced.
+            keyWord = GetLevelKeyWord((_level + iteratorCount - 1) % listAllLevelChars.Count);
             listAllSimilarWords = WordTool.instance.GetAllSimilarWords1(keyWord);
-            listAllSimilarWords = WordTool.instance.GetRealSimilarWords(listAllSimilarWords);
+            listAllSimilarWords = WordTool.instance.GetRealSimilarWords(listAllSimilarWords, keyWord);
             if (_level < 100)
             {
                 // Retries by recursion with a new key until enough words are found: 3 for levels
-                // below 100, 12 for the rest. Each retry adds to listGotWords.
-                if (listAllSimilarWords.Count < 3)
+                // below 100, 12 for the rest. Each retry adds to listGotWords; after one try for
+                // each key in the list the last key tried is kept.
+                if (listAllSimilarWords.Count < 3 && iteratorCount++ < listAllLevelChars.Count)
                 {
                     LoadLevelFromSql(_level);
                     return;
                 }
             }
-            else if (listAllSimilarWords.Count < 12)
+            else if (listAllSimilarWords.Count < 12 && iteratorCount++ < listAllLevelChars.Count)
             {
                 LoadLevelFromSql(_level);
                 return;
             }
+            iteratorCount = 1;
             writeLevel = true;
         }
         // Restarts the background music only if it was muted to zero.
@@ -492,7 +494,7 @@ public class LevelManager : MonoBehaviour
         {
             keyWord = GetAword();
             listAllSimilarWords = WordTool.instance.GetAllSimilarWords1(keyWord);
-            listAllSimilarWords = WordTool.instance.GetRealSimilarWords(listAllSimilarWords);
+            listAllSimilarWords = WordTool.instance.GetRealSimilarWords(listAllSimilarWords, keyWord);
 
             if (listAllSimilarWords.Count < 3)
             {

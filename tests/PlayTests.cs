@@ -342,9 +342,13 @@ public class PlayTests
         Play.Do("call LevelManager.ResetCurLevel 20");
         Assert.Equal(("tops", 6), (GameCtrl.instance.levelTouchChars, Lm.listShowWords.Count));
         all.AddRange(Enumerable.Repeat("zzz", 79));
+        all.AddRange(Enumerable.Range(0, 20).Select(i => "zq" + (char)('a' + i)));   // keys 100 to 119 give no words
         all.Add("parental");
         Play.Do("call LevelManager.ResetCurLevel 100");   // needs 12 words
         Assert.Equal(("parental", 15), (GameCtrl.instance.levelTouchChars, Lm.listAllSimilarWords.Count));
+        all.Remove("parental");
+        Play.Do("call LevelManager.ResetCurLevel 101");   // no key gives 12: one pass, then a key that makes a level
+        Assert.Equal((101, true), (GameData.instance.LevelId, Lm.listShowWords.Count > 1));
     }
 
     [Fact]
