@@ -41,15 +41,15 @@ public class ADManager : MonoBehaviour
 		
 		// Keeps at least this empty handler on the delegate, so invoking it in OnCacheVideo never
 		// hits null.
-		del_CacheVideo += EvenInit;
+		del_CacheVideo += EventInit;
 		InitAd();
 	}
 
 
 
 
-	//暂时用这个代理绑定EvenInit防止null
-	private void EvenInit()
+	//暂时用这个代理绑定EventInit防止null
+	private void EventInit()
 	{
 	}
 
@@ -109,7 +109,7 @@ public class ADManager : MonoBehaviour
 
 
 	#region Reward Video
-	private void OnCacheVideo(CBLocation pos)
+	private void OnCacheVideo(CBLocation location)
 	{
 		del_CacheVideo();//激活绑定的方法
 	}

@@ -121,7 +121,7 @@ public class FacebookManager : MonoBehaviour
 
             UISetManagerPanel.instance.AddDebug("当前获取 到的 FB 的ID 为" + playerId);
 
-            // Read before line 158 overwrites it. If the stored id differs from the Facebook id,
+            // Read before it is overwritten below. If the stored id differs from the Facebook id,
             // that record is deleted from Firebase.
             string idBeforeFb = PlayerPrefs.GetString("ID");
          

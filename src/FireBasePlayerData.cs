@@ -26,20 +26,20 @@ public class FireBasePlayerData
         totleCoin = string.Empty;
     }
 
-    public static FireBasePlayerData EqualOther(FireBasePlayerData _str)
+    public static FireBasePlayerData EqualOther(FireBasePlayerData _other)
     {
 
         FireBasePlayerData _value = new FireBasePlayerData();
 
-        _value.id = _str.id;
-        _value.name = _str.name;       //  如果为空  则显示书上得 哪个  ID
-        _value.iconUrl = _str.iconUrl;      //  图片   反射 信息
-        _value.recordLevel = _str.recordLevel;    //  最高 记录
-        _value.score = _str.score;          //    记录
-        _value.lastUpdateTime = _str.lastUpdateTime;   //  最后更新时间
-        _value.index = _str.index;
-        _value.faceBookId = _str.faceBookId;         //  faceBook   id
-        _value.totleCoin = _str.totleCoin;
+        _value.id = _other.id;
+        _value.name = _other.name;       //  如果为空  则显示书上得 哪个  ID
+        _value.iconUrl = _other.iconUrl;      //  图片   反射 信息
+        _value.recordLevel = _other.recordLevel;    //  最高 记录
+        _value.score = _other.score;          //    记录
+        _value.lastUpdateTime = _other.lastUpdateTime;   //  最后更新时间
+        _value.index = _other.index;
+        _value.faceBookId = _other.faceBookId;         //  faceBook   id
+        _value.totleCoin = _other.totleCoin;
         return _value;
     }
 }

@@ -159,10 +159,10 @@ public class FirebaseManager : MonoBehaviour
             DatabaseReference reference = FirebaseDatabase.DefaultInstance.RootReference.Child("datamanager");
 
             Debug.Log("收到 点击 ");
-            Dictionary<string, System.Object> _bounsType = new Dictionary<string, System.Object>();
-            _bounsType.Add("00000000-0000-0000-0000-000000000000_9910_no", new oneMassage("coin", "30", "Thanks for your feedback. We will fix it as soon as possible!"));
+            Dictionary<string, System.Object> _notices = new Dictionary<string, System.Object>();
+            _notices.Add("00000000-0000-0000-0000-000000000000_9910_no", new oneMassage("coin", "30", "Thanks for your feedback. We will fix it as soon as possible!"));
 
-            foreach (var item in _bounsType)
+            foreach (var item in _notices)
             {
                 reference.Child("notice").Child(item.Key).SetRawJsonValueAsync(JsonUtility.ToJson(item.Value));
             }
@@ -328,8 +328,7 @@ public class FirebaseManager : MonoBehaviour
 
     public int GetPreWeak(int preOffset = 1)
     {
-        int xx = (weakOfYear + 53 - preOffset) % 53;
-        return xx;
+        return (weakOfYear + 53 - preOffset) % 53;
     }
 
     private int lastWeakLoaded = -1;
@@ -500,16 +499,16 @@ public class FirebaseManager : MonoBehaviour
     /// <returns></returns>
     public FireBasePlayerData GetPlayerInfoByFaceBookId(string _faceBookId)
     {
-        FireBasePlayerData _playerDate = null;
+        FireBasePlayerData _playerData = null;
         for (int i = 0; i < listLeaderBoard.Count; i++)
         {
             if (listLeaderBoard[i].faceBookId == _faceBookId)
             {
-                _playerDate = FireBasePlayerData.EqualOther(listLeaderBoard[i]);
+                _playerData = FireBasePlayerData.EqualOther(listLeaderBoard[i]);
                 break;
             }
         }
-        return _playerDate;
+        return _playerData;
     }
 
     // 用来搜索 当前 周 的排行榜
@@ -578,10 +577,8 @@ public class FirebaseManager : MonoBehaviour
 
     string NoticeToString(GetNotice _notice)
     {
-        string _result = string.Empty;
         // '_' parts the fields, so a '_' inside a text or link is kept as '‗' and read back as '_'.
-        _result = _notice.noticeNub + "_" + _notice.bounsType + "_" + _notice.bounsCount.ToString() + "_" + _notice.bounsUseTime.ToString() + "_" + _notice.noticeFrom.Replace('_', '‗') + "_" + _notice.noticeValue.Replace('_', '‗') + "_" + _notice.picURL.Replace('_', '‗');
-        return _result;
+        return _notice.noticeNub + "_" + _notice.bounsType + "_" + _notice.bounsCount.ToString() + "_" + _notice.bounsUseTime.ToString() + "_" + _notice.noticeFrom.Replace('_', '‗') + "_" + _notice.noticeValue.Replace('_', '‗') + "_" + _notice.picURL.Replace('_', '‗');
     }
 
     GetNotice StringToNotice(string _str)
@@ -701,8 +698,7 @@ public class FirebaseManager : MonoBehaviour
         }
         if (sender != null)
         {
-            string _val = sender.ToString();
-            Debug.Log(" 当前改变者 为 " + _val);
+            Debug.Log(" 当前改变者 为 " + sender.ToString());
         }
 
 
@@ -751,12 +747,12 @@ public class FirebaseManager : MonoBehaviour
 
             if (_Key[0] == "all")
             {
-                string _all = PlayerPrefs.GetString("allNoticedo" + _Key[1], string.Empty);
+                string _allDone = PlayerPrefs.GetString("allNoticedo" + _Key[1], string.Empty);
                 if (_Key.Length > 2)
                 {
                     if (_Key[2].ToLower() == "no")
                     {
-                        if (!string.IsNullOrEmpty(_all))
+                        if (!string.IsNullOrEmpty(_allDone))
                         {
                             continue;
                         }
@@ -764,7 +760,7 @@ public class FirebaseManager : MonoBehaviour
                 }
                 else
                 {
-                    if (!string.IsNullOrEmpty(_all))
+                    if (!string.IsNullOrEmpty(_allDone))
                     {
                         continue;
                     }
@@ -774,12 +770,12 @@ public class FirebaseManager : MonoBehaviour
             }
             else if (_Key[0] == id)
             {
-                string _id = PlayerPrefs.GetString("plivateNoticedo" + _Key[1], string.Empty);
+                string _privateDone = PlayerPrefs.GetString("plivateNoticedo" + _Key[1], string.Empty);
                 if (_Key.Length > 2)
                 {
                     if (_Key[2].ToLower() == "no")
                     {
-                        if (!string.IsNullOrEmpty(_id))
+                        if (!string.IsNullOrEmpty(_privateDone))
                         {
                             continue;
                         }
@@ -787,7 +783,7 @@ public class FirebaseManager : MonoBehaviour
                 }
                 else
                 {
-                    if (!string.IsNullOrEmpty(_id))
+                    if (!string.IsNullOrEmpty(_privateDone))
                     {
                         continue;
                     }
@@ -886,11 +882,11 @@ public class FirebaseManager : MonoBehaviour
         {
             return;
         }
-        var _leaveMono = new NoticeRes(id, _value);
+        var _feedback = new NoticeRes(id, _value);
 
         DatabaseReference _dataBaseRe = FirebaseDatabase.DefaultInstance.RootReference.Child("datamanager").Child("LetterOfThePlayer");
 
-        _dataBaseRe.Child(id).SetRawJsonValueAsync(JsonUtility.ToJson(_leaveMono));
+        _dataBaseRe.Child(id).SetRawJsonValueAsync(JsonUtility.ToJson(_feedback));
     }
 
     #endregion
@@ -912,13 +908,13 @@ public class FirebaseManager : MonoBehaviour
         for (int i = 0; i < _count; i++)        // 一直遍历下去
         {
 
-            int _neibScore = int.Parse(tarLeaderBoard[i].score);
+            int _maxScore = int.Parse(tarLeaderBoard[i].score);
             for (int j = i + 1; j < tarLeaderBoard.Count; j++)
             {
                 int _curScore = int.Parse(tarLeaderBoard[j].score);
-                if (_curScore > _neibScore)
+                if (_curScore > _maxScore)
                 {
-                    _neibScore = _curScore;
+                    _maxScore = _curScore;
 
                     FireBasePlayerData _value = FireBasePlayerData.EqualOther(tarLeaderBoard[i]);
                     tarLeaderBoard[i] = tarLeaderBoard[j];
@@ -926,13 +922,13 @@ public class FirebaseManager : MonoBehaviour
                 }
             }
 
-            bool isName = false;
+            bool isSelf = false;
             if (tarLeaderBoard[i].id == id)
             {
-                isName = true;
+                isSelf = true;
                 _selfLocation = i;
             }
-            if (isName && i > 10)
+            if (isSelf && i > 10)
             {
                 break;
             }

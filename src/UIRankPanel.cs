@@ -156,8 +156,8 @@ public class UIRankPanel : UIPanelBase {
 
         // Returns a 0-based index where -1 means the player is not in the list. The display adds
         // 1.
-        int id = FirebaseManager.instance.UpdateRankArray(FirebaseManager.instance.listLeaderBoard);
-        Debug.Log("当前获取到的  数据总数" + FirebaseManager.instance.listLeaderBoard.Count + "当前玩家在 " + id);
+        int myIndex = FirebaseManager.instance.UpdateRankArray(FirebaseManager.instance.listLeaderBoard);
+        Debug.Log("当前获取到的  数据总数" + FirebaseManager.instance.listLeaderBoard.Count + "当前玩家在 " + myIndex);
         for (int i = 0; i < otherRanks.Length; i++) {
             if (i < FirebaseManager.instance.listLeaderBoard.Count) {
                 otherRanks[i].gameObject.SetActive(true);
@@ -169,12 +169,12 @@ public class UIRankPanel : UIPanelBase {
         }
         // When the player is not on the board, the score is sent and myRanks keeps whatever it
         // showed before.
-        if (id == -1) {
+        if (myIndex == -1) {
             FirebaseManager.instance.UpdateScoreAndLevel();//更新当前玩家分数（并发送到数据库）
         }
         else {
             myRanks.gameObject.SetActive(true);
-            myRanks.SetMyRank(id + 1);
+            myRanks.SetMyRank(myIndex + 1);
         }
     }
 
@@ -190,7 +190,7 @@ public class UIRankPanel : UIPanelBase {
             Dictionary<string, object> teamUserData = (Dictionary<string, object>)FacebookManager.instance.listFriends[i];
             FireBasePlayerData friend = FirebaseManager.instance.GetPlayerInfoByFaceBookId(teamUserData["id"].ToString());
             firebaseDataInfo.Add(friend);
-            // Friends are matched on the "ID" pref, but the player's row at line 182 is found by
+            // Friends are matched on the "ID" pref, but the player's row below is found by
             // faceBookId against the "playerId" pref.
             if (friend.id == myid) {
                 isContain = true;
@@ -201,17 +201,17 @@ public class UIRankPanel : UIPanelBase {
             firebaseDataInfo.Add(FirebaseManager.instance.playerFirebaseData);
         }
         //根据当前的 分数进行 排序
-        int i1;
-        int i2;
-        int id = -1;//我的当前的排名
+        int maxScore;
+        int otherScore;
+        int myIndex = -1;//我的当前的排名
         // Selection-style sort that swaps whenever a later entry scores higher. int.Parse throws
         // if any score is not numeric.
         for (int i = 0; i < firebaseDataInfo.Count; i++) {
-            i1 = int.Parse(firebaseDataInfo[i].score);
+            maxScore = int.Parse(firebaseDataInfo[i].score);
             for (int j = i + 1; j < firebaseDataInfo.Count; j++) {
-                i2 = int.Parse(firebaseDataInfo[j].score);
-                if (i2 > i1) {
-                    i1 = i2;
+                otherScore = int.Parse(firebaseDataInfo[j].score);
+                if (otherScore > maxScore) {
+                    maxScore = otherScore;
                     FireBasePlayerData f = FireBasePlayerData.EqualOther(firebaseDataInfo[j]);
                     firebaseDataInfo[j] = firebaseDataInfo[i];
                     firebaseDataInfo[i] = f;
@@ -219,7 +219,7 @@ public class UIRankPanel : UIPanelBase {
                 }
             }
             if (firebaseDataInfo[i].faceBookId == PlayerPrefs.GetString("playerId")) {
-                id = i;
+                myIndex = i;
             }
         }
         for (int i = 0; i < otherRanks.Length; i++) {
@@ -231,8 +231,8 @@ public class UIRankPanel : UIPanelBase {
                 otherRanks[i].gameObject.SetActive(false);
             }
         }
-        if (id != -1) {
-            myRanks.SetMyRank(id + 1);//改变 我的排名
+        if (myIndex != -1) {
+            myRanks.SetMyRank(myIndex + 1);//改变 我的排名
         }
 
 
@@ -327,8 +327,8 @@ public class UIRankPanel : UIPanelBase {
     public void ShowRankRewardPanel(bool isTrue) {
         if (isTrue) {
             AnimTool.instance.ScaleOpen(rankRewardPanel, 0);
-            int id = FirebaseManager.instance.UpdateRankArray(FirebaseManager.instance.listLeaderBoard);
-            txtPlayerRank.text = (id + 1).ToString();
+            int myIndex = FirebaseManager.instance.UpdateRankArray(FirebaseManager.instance.listLeaderBoard);
+            txtPlayerRank.text = (myIndex + 1).ToString();
         }
         else {
             AnimTool.instance.ScaleClose(rankRewardPanel, 0);
