@@ -87,7 +87,7 @@ public class GameCtrl : MonoBehaviour
                 if (value.Length == 1)
                 {
                     imgTouchWordBg.DOKill();
-                    imgTouchWordBg.color = new Color(1, 1, 1, 1);
+                    imgTouchWordBg.color = Color.white;
                     txtTouchWord.DOKill();
                     txtTouchWord.color = Color.white;
 
@@ -724,29 +724,28 @@ public class GameCtrl : MonoBehaviour
     int CheckTouchWord(string curStr)
     {
 
-        int curId = -1;
+        int result = -1;
         curStr = curStr.ToLower();
         for (int i = 0; i < LevelManager.instance.listAllSimilarWords.Count; i++)
         {
             if (curStr == LevelManager.instance.listAllSimilarWords[i])
             {
-                int isContains = 0;
-                isContains = ChickListContains(LevelManager.instance.listFinishWords, curStr);
-                if (isContains == -1)
+                int finishIndex = ChickListContains(LevelManager.instance.listFinishWords, curStr);
+                if (finishIndex == -1)
                 {
-                    curId = ChickListContains(LevelManager.instance.listHideWords, curStr) != -1 ? 11 : 1;
+                    result = ChickListContains(LevelManager.instance.listHideWords, curStr) != -1 ? 11 : 1;
                     // The loop stops only at a new find. Already-found matches keep scanning, so a
                     // later duplicate entry can still be reported as new.
                     break;
                 }
                 else
                 {
-                    curId = ChickListContains(LevelManager.instance.listHideWords, curStr) != -1 ? 12 : 2;
+                    result = ChickListContains(LevelManager.instance.listHideWords, curStr) != -1 ? 12 : 2;
                 }
             }
         }
 
-        return curId;
+        return result;
     }
 
     /// <summary>

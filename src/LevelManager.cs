@@ -212,9 +212,9 @@ public class LevelManager : MonoBehaviour
     }
     void LoadLevelWordJson()
     {
-        FileStream json = File.OpenRead(Application.streamingAssetsPath + "/levelWord.json");
+        FileStream stream = File.OpenRead(Application.streamingAssetsPath + "/levelWord.json");
 
-        StreamReader streamReader = new StreamReader(json);
+        StreamReader streamReader = new StreamReader(stream);
         string data = streamReader.ReadToEnd();
 
         streamReader.Close();
@@ -464,19 +464,19 @@ public class LevelManager : MonoBehaviour
         if (writeLevel)
         {
 
-            string[] listString2;
+            string[] levelEntry;
 
             //将需要存储的关卡对应的数据写入字典
-            listString2 = new string[listAllSimilarWords.Count + 2];
-            listString2[0] = "LevelWords" + GameData.instance.LevelId;
-            listString2[1] = keyWord;
-            for (int j = 2; j < listString2.Length; j++)
+            levelEntry = new string[listAllSimilarWords.Count + 2];
+            levelEntry[0] = "LevelWords" + GameData.instance.LevelId;
+            levelEntry[1] = keyWord;
+            for (int j = 2; j < levelEntry.Length; j++)
             {
-                listString2[j] = listAllSimilarWords[j - 2];
+                levelEntry[j] = listAllSimilarWords[j - 2];
             }
             // Add throws if this key is already in dictWord, for example when the same level is
             // generated twice in one session.
-            dictWord.Add("LevelWords" + GameData.instance.LevelId.ToString(), listString2);
+            dictWord.Add("LevelWords" + GameData.instance.LevelId.ToString(), levelEntry);
             Debug.Log("新加入 词语  ");
         }
 
@@ -506,17 +506,17 @@ public class LevelManager : MonoBehaviour
         if (writeLevel)
         {
 
-            string[] listString2;
+            string[] levelEntry;
 
             //将需要存储的关卡对应的数据写入字典
-            listString2 = new string[listAllSimilarWords.Count + 2];
-            listString2[0] = "LevelWords" + fromLevel;
-            listString2[1] = keyWord;
-            for (int j = 2; j < listString2.Length; j++)
+            levelEntry = new string[listAllSimilarWords.Count + 2];
+            levelEntry[0] = "LevelWords" + fromLevel;
+            levelEntry[1] = keyWord;
+            for (int j = 2; j < levelEntry.Length; j++)
             {
-                listString2[j] = listAllSimilarWords[j - 2];
+                levelEntry[j] = listAllSimilarWords[j - 2];
             }
-            dictWord.Add("LevelWords" + fromLevel.ToString(), listString2);
+            dictWord.Add("LevelWords" + fromLevel.ToString(), levelEntry);
             Debug.Log("新加入 词语  ");
         }
         Debug.Log("当前关卡为 " + fromLevel);

@@ -78,16 +78,16 @@ public class WordManager : MonoBehaviour {
     /// Clones a word. The template's tiles, backgrounds and tip effects are switched on first,
     /// because MyWord.Awake and MyChar.Awake of the clone only find active children.
     /// </summary>
-    MyWord CloneWord(MyWord temp) {
-        foreach (MyChar c in temp.charScripts) {
+    MyWord CloneWord(MyWord template) {
+        foreach (MyChar c in template.charScripts) {
             c.gameObject.SetActive(true);
             c.bgObj.SetActive(true);
             c.ShowChooseTipEffect(true);
         }
-        MyWord word = Instantiate(temp, temp.transform.parent);
-        foreach (MyChar c in temp.charScripts)
+        MyWord clone = Instantiate(template, template.transform.parent);
+        foreach (MyChar c in template.charScripts)
             c.ShowChooseTipEffect(false);
-        return word;
+        return clone;
     }
 
     /// <summary>

@@ -162,16 +162,16 @@ public class WordTool : MonoBehaviour
     /// Keeps words whose every letter occurs somewhere in oriStr. Counts are not checked, so "eel"
     /// passes for "let"; GetRealSimilarWords drops such words.
     /// </summary>
-    private List<string> GetAWordSimilarWordsByLetter(string oriStr,List<string> letter)
+    private List<string> GetAWordSimilarWordsByLetter(string oriStr,List<string> words)
     {
         List<string> listSimilarWords = new List<string>();
 
-        for (int s = 0; s < letter.Count; s++)
+        for (int s = 0; s < words.Count; s++)
         {
             bool isSimilar = true;
-            for (int k = 0; k < letter[s].Length; k++)
+            for (int k = 0; k < words[s].Length; k++)
             {
-                if (!oriStr.Contains(letter[s][k].ToString()))
+                if (!oriStr.Contains(words[s][k].ToString()))
                 {
                     isSimilar = false;
                     break;
@@ -180,7 +180,7 @@ public class WordTool : MonoBehaviour
 
             if (isSimilar)
             {
-                listSimilarWords.Add(letter[s]);
+                listSimilarWords.Add(words[s]);
             }
         }
 
@@ -303,14 +303,9 @@ public class WordTool : MonoBehaviour
                     //记录关卡字母字典
                     if (dicLevelChar == null)
                     {
-                        string levelWord = null;
-                        if (tarWord != null)
-                        {
-                            levelWord = tarWord;
-                        }
                         // Built once, on the first repeated letter, and reused for every
                         // candidate.
-                        dicLevelChar = GetLevelCharCountDic(levelWord);
+                        dicLevelChar = GetLevelCharCountDic(tarWord);
                     }
 
                     //如果关卡词库中有这个字母，并且数量大于等于此相似词含有的该字母的数量，则该次相似词可加入列表
@@ -825,13 +820,13 @@ public class WordTool : MonoBehaviour
         string s = sr.ReadToEnd();    //读取文件
         sr.Close();     //关闭流读取器
         sr.Dispose();   //释放内存 
-        GameWord[] pD = LitJson.JsonMapper.ToObject<GameWord[]>(s);
+        GameWord[] gameWords = LitJson.JsonMapper.ToObject<GameWord[]>(s);
 
-        int leng = pD.Length;
-        leng = pD.Length > leng ? leng : pD.Length;
+        int leng = gameWords.Length;
+        leng = gameWords.Length > leng ? leng : gameWords.Length;
         for (int i = 0; i < leng; i++)
         {
-            string loadWord = pD[i].word;
+            string loadWord = gameWords[i].word;
 
             if (loadWord.Length == 3)
             {
