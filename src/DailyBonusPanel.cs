@@ -93,7 +93,7 @@ public class DailyBonusPanel : UIPanelBase
         int[] bonusFlag = new int[transMainBonusParent.childCount];
         for (int i = 0; i < bonusFlag.Length; i++)
         {
-            bonusFlag[i] = (int)PlayerPrefs.GetInt("dailyBonus" + (i + 1), 0);
+            bonusFlag[i] = PlayerPrefs.GetInt("dailyBonus" + (i + 1), 0);
         }
         for (int i = 0; i < transMainBonusParent.childCount; i++)
         {
@@ -126,11 +126,11 @@ public class DailyBonusPanel : UIPanelBase
         }
     }
 
-    private void SetBonus(Transform bonus, RewardData rewardDdata)
+    private void SetBonus(Transform bonus, RewardData rewardData)
     {
-        bonus.GetComponentInChildren<Image>().sprite = rewardDdata.sprReward;
+        bonus.GetComponentInChildren<Image>().sprite = rewardData.sprReward;
         // Timed rewards show their length in minutes; all others show a count such as "×100".
-        bonus.GetComponentInChildren<Text>().text = rewardDdata.canUseTime == 0 ? "×" + rewardDdata.num : rewardDdata.canUseTime + " min";
+        bonus.GetComponentInChildren<Text>().text = rewardData.canUseTime == 0 ? "×" + rewardData.num : rewardData.canUseTime + " min";
     }
 
     public void CheckDailyBonus()

@@ -181,8 +181,7 @@ public class MyTask : MonoBehaviour
             imgTaskBonusIcon2.sprite = listRewardData[1].sprReward;
             // A second reward with canUseTime set is shown as minutes instead of a count, for
             // example canUseTime 15 gives "15min" and canUseTime 0 with num 3 gives "X3".
-            string num= (listRewardData[1].canUseTime == 0 ? "X" + listRewardData[1].num.ToString() : listRewardData[1].canUseTime + "min");
-            txtTaskBonusNum2.text = num;
+            txtTaskBonusNum2.text = listRewardData[1].canUseTime == 0 ? "X" + listRewardData[1].num.ToString() : listRewardData[1].canUseTime + "min";
         }
         else
         {

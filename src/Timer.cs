@@ -13,7 +13,7 @@ public class Timer : MonoBehaviour
     private int minute;
     private int second;
     public Text ShowTime;
-    private float CurrentTime;
+    private float RemainingTime;
     private int time;
     public int Time
     {
@@ -73,9 +73,9 @@ public class Timer : MonoBehaviour
     {
         // Seconds since local midnight, for example 13:05:20 gives 47120.
         NowTime = System.DateTime.Now.Hour * 3600 + System.DateTime.Now.Minute * 60 + System.DateTime.Now.Second;
-        CurrentTime = totalTime - NowTime;
+        RemainingTime = totalTime - NowTime;
         // With 172800 at 47120 seconds the remainder is 125680, shown as 34:54:40.
-        second = (int)CurrentTime;
+        second = (int)RemainingTime;
         hour = 0;
         minute = 0;
         if (second >= 60)

@@ -25,7 +25,7 @@ public class UIRankPanel : UIPanelBase {
     private int hour = 0;
     private int minute = 0;
     private int second = 0;
-    private float CurrentTime;
+    private float RemainingTime;
     /// <summary>
     /// Seconds in a week, 7 * 24 * 3600 = 604800; the countdown treats the week as ending at
     /// midnight after Saturday.
@@ -97,8 +97,8 @@ public class UIRankPanel : UIPanelBase {
         // Example: Tuesday 10:30:15 gives 2*86400 + 36000 + 1800 + 15 = 210615 seconds into the
         // week.
         NowTime = td * 24 * 3600 + h * 3600 + m * 60 + s;  //turn the current time of the week into seconds
-        CurrentTime = endtime - NowTime;  //一周 有 604800 秒 7 * 24 * 3600  距离结束的剩余时间
-        second = (int)CurrentTime;
+        RemainingTime = endtime - NowTime;  //一周 有 604800 秒 7 * 24 * 3600  距离结束的剩余时间
+        second = (int)RemainingTime;
         minute = 0;
         hour = 0;
         // The checks use > rather than >=, so exactly 60 seconds stays as second = 60 and is not

@@ -130,14 +130,14 @@ public class UITaskPanel : UIPanelBase
     /// 初始化生成每个任务
     /// </summary>
     /// <param name="conditionName">展示的条件名，如combo次数</param>
-    /// <param name="name">任务类型</param>
+    /// <param name="taskType">任务类型</param>
     /// <param name="condition">任务达成所需的值</param>
     /// <param name="rewardTypeName0">奖励类型1</param>
     /// <param name="date0">奖励数值1</param>
     /// <param name="rewardTypeName1">奖励类型2</param>
     /// <param name="date2">奖励数值2</param>
     /// <param name="date3">奖励数值3</param>
-    public void CreatTask(int id, string conditionName, TaskType name, int condition, RewardType rewardTypeName0, int date0,
+    public void CreatTask(int id, string conditionName, TaskType taskType, int condition, RewardType rewardTypeName0, int date0,
         RewardType rewardTypeName1 = RewardType.none, int date2 = -1, int date3 = 0)
     {
         GameObject objItem = Instantiate(objTask, objTaskParent.transform);
@@ -154,7 +154,7 @@ public class UITaskPanel : UIPanelBase
             listRewardDataReward.Add(new RewardData(rewardTypeName1, date2, date3));
         }
 
-        myTask.InitMytask(id, listRewardDataReward, conditionName, name, condition);
+        myTask.InitMytask(id, listRewardDataReward, conditionName, taskType, condition);
 
         ListTask.Add(myTask);
     }
@@ -180,12 +180,10 @@ public class UITaskPanel : UIPanelBase
     /// </summary>
     public void TaskDian()
     {
-        int taskIscomplete = 0;
-
-      taskIscomplete=  CheckTaskIsComplete();
+        int completeCount = CheckTaskIsComplete();
 
         // The Quest badge is visible only while at least one task is complete and claimable.
-        if (taskIscomplete == 0)
+        if (completeCount == 0)
         {
             Quest.gameObject.SetActive(false);
         }
@@ -607,7 +605,7 @@ public class UITaskPanel : UIPanelBase
     /// <returns></returns>
     public int CheckTaskIsComplete()
     {
-        int taskIncomCount = 0;
+        int completeCount = 0;
 
         for (int i = 0; i < ListTask.Count; i++)
         {
@@ -619,11 +617,11 @@ public class UITaskPanel : UIPanelBase
                 // complete tasks therefore end up above earlier ones.
                 ListTask[i].transform.SetSiblingIndex(1);
                 Debug.Log("调整位置");
-                taskIncomCount++;
+                completeCount++;
             }               
         }
 
-        return taskIncomCount;
+        return completeCount;
     }
 
 }
