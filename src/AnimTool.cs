@@ -80,11 +80,11 @@ public class AnimTool : MonoBehaviour
     }
 
 
-    public void MoveWorldOpen(GameObject obj, Vector3 startWordPos, Vector3 endWordPos, Ease ease = Ease.OutBack, TweenCallback call = null)
+    public void MoveWorldOpen(GameObject obj, Vector3 startWorldPos, Vector3 endWorldPos, Ease ease = Ease.OutBack, TweenCallback call = null)
     {
         obj.SetActive(true);
-        obj.transform.position = startWordPos;
-        obj.transform.DOMove(endWordPos, 1f)
+        obj.transform.position = startWorldPos;
+        obj.transform.DOMove(endWorldPos, 1f)
                 .SetEase(ease)
                 .SetDelay(0.5f)
                 .OnComplete(()=>
@@ -474,13 +474,12 @@ public class AnimTool : MonoBehaviour
         t.text = string.Empty;
         for (int i = 0; i < times; i++)
         {
-            int index = i;
             // Once times passes the string length the roll stops; the whole string is shown below.
-            if (index >= endVal.Length)
+            if (i >= endVal.Length)
             {
                 break;
             }
-            t.text += endVal[index].ToString();
+            t.text += endVal[i].ToString();
             yield return new WaitForSeconds(singleTime);
         }
         t.text = endVal;

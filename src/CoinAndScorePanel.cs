@@ -143,9 +143,9 @@ public class CoinAndScorePanel : UIPanelBase {
     /// Hides or shows the parent object of each text, so any label or icon next to the number goes
     /// with it.
     /// </summary>
-    public void ShowPanel(bool _showFlower=true,bool _shouCoin=true)
+    public void ShowPanel(bool _showFlower=true,bool _showCoin=true)
     {
-        if(_shouCoin)
+        if(_showCoin)
         {
             txtCoin.transform.parent.gameObject.SetActive(true);
         }

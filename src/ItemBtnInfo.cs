@@ -15,7 +15,7 @@ public class ItemBtnInfo : MonoBehaviour {
 
     public float sale = 0.5f;
 
-    private Image thisImag;
+    private Image thisImage;
 
     [HideInInspector]
     public int CurCost = -1;//当前按钮的消耗量
@@ -30,8 +30,8 @@ public class ItemBtnInfo : MonoBehaviour {
     }
     void GetInit()
     {
-        thisImag = GetComponent<Image>();
-        thisImag.sprite = nomalBg;
+        thisImage = GetComponent<Image>();
+        thisImage.sprite = nomalBg;
         isInit = true;
     }
     /// <summary>
@@ -70,8 +70,8 @@ public class ItemBtnInfo : MonoBehaviour {
             if (cutOffObj.activeSelf)
                 cutOffObj.SetActive(false);
 
-            if (thisImag.sprite != nomalBg)
-                thisImag.sprite = nomalBg;
+            if (thisImage.sprite != nomalBg)
+                thisImage.sprite = nomalBg;
         }
         else//显示考虑到 限时的问题
         {
@@ -102,8 +102,8 @@ public class ItemBtnInfo : MonoBehaviour {
 
             if (isLimit)
             {
-                if (thisImag.sprite != saleBg)
-                    thisImag.sprite = saleBg;
+                if (thisImage.sprite != saleBg)
+                    thisImage.sprite = saleBg;
 
                 if (needCoinObj.activeSelf)
                     needCoinObj.SetActive(false);

@@ -6,7 +6,7 @@ public class ItemInfo : MonoBehaviour
     public int count = 0;
     public ItemName itemName = ItemName.IN_NONE;
 
-    private Text shouText;
+    private Text showText;
     public Sprite showImage;
 
     // Use this for initialization
@@ -18,20 +18,20 @@ public class ItemInfo : MonoBehaviour
             return;
         }
 
-        shouText = GetComponentInChildren<Text>();
+        showText = GetComponentInChildren<Text>();
 
         Image t_image = GetComponent<Image>();
 
         if (showImage != null && t_image != null)
             t_image.sprite = showImage;
 
-        if (shouText != null)
+        if (showText != null)
         {
             string t_str = count.ToString();
 
             if (itemName != ItemName.IN_COIN) t_str = "X" + t_str;
 
-            shouText.text = t_str;
+            showText.text = t_str;
         }
     }
 

@@ -18,7 +18,7 @@ public class TipPanel : UIPanelBase
     public Animator animator3;
     public GameObject obj;
     public static TipPanel instance;
-    private Transform randAccess;
+    private Transform curAccess;
     public RectTransform tipParentRect;
     public Text txtTip;
     public GameObject objMask;
@@ -78,17 +78,17 @@ public class TipPanel : UIPanelBase
 
             return;
         }
-        // randAccess has no value until one is picked below. On the first qualifying call it is
+        // curAccess has no value until one is picked below. On the first qualifying call it is
         // still unassigned here.
-        randAccess.DOComplete();
+        curAccess.DOComplete();
         // scoreLevel 2 maps to slot 1. Higher levels are clamped to the last slot. For example,
         // with 7 slots and scoreLevel 9, index min(8, 6) = 6 is used.
-        randAccess = accessTrans[Mathf.Min(GameCtrl.instance.scoreLevel-1, accessTrans.Length - 1)];
-        print(randAccess);
+        curAccess = accessTrans[Mathf.Min(GameCtrl.instance.scoreLevel-1, accessTrans.Length - 1)];
+        print(curAccess);
         // The string form of StopCoroutine only stops coroutines that were started with the same
         // string overload. Both calls here use strings, so the two must stay paired.
         StopCoroutine("DelayShowAccess");
-        obj.transform.DOScale(new Vector3(1, 1, 1), 0.5f);
+        obj.transform.DOScale(Vector3.one, 0.5f);
         if (!obj.activeSelf)
         {
             obj.SetActive(true);
@@ -105,11 +105,11 @@ public class TipPanel : UIPanelBase
     {
         yield return new WaitForSeconds(delayTime);
         // Completing the old tween first prevents stacked scale tweens when combos arrive quickly.
-        randAccess.DOComplete();
-        randAccess.localScale = Vector3.one * 0.8f;
-        randAccess.DOScale(1f, 0.3f).SetDelay(0.1f);
-        randAccess.DOScale(1.2f, 0.5f).SetDelay(0.8f);
-        print(randAccess);
+        curAccess.DOComplete();
+        curAccess.localScale = Vector3.one * 0.8f;
+        curAccess.DOScale(1f, 0.3f).SetDelay(0.1f);
+        curAccess.DOScale(1.2f, 0.5f).SetDelay(0.8f);
+        print(curAccess);
 
 
         switch (GameCtrl.instance.scoreLevel)
@@ -134,7 +134,7 @@ public class TipPanel : UIPanelBase
                 break;
         }
 
-       randAccess.GetComponent<Image>().transform.GetChild(0).gameObject.SetActive(true);
+       curAccess.GetComponent<Image>().transform.GetChild(0).gameObject.SetActive(true);
 
 
 
@@ -145,7 +145,7 @@ public class TipPanel : UIPanelBase
     }
     public void Close()
     {
-        randAccess.GetComponent<Image>().transform.GetChild(0).gameObject.SetActive(false);
+        curAccess.GetComponent<Image>().transform.GetChild(0).gameObject.SetActive(false);
 
     }
 

@@ -16,7 +16,7 @@ public class UILevelFinishPanel : UIPanelBase
   /// <summary>
   /// Counts the flowers spawned in the current score animation.
   /// </summary>
-  private int i = 0;
+  private int flowerCount = 0;
 
   private void Awake()
   {
@@ -123,14 +123,14 @@ public class UILevelFinishPanel : UIPanelBase
           });
         });
       });
-    i++;
-    if (i < 6)
+    flowerCount++;
+    if (flowerCount < 6)
     {
       Invoke("Shengchenghua", 0.2f);
     }
-    if (i >= 6)
+    if (flowerCount >= 6)
     {
-      i = 0;
+      flowerCount = 0;
     }
 
     AnimTool.instance.ChangeValue(txtScore, GameData.instance.TotalScore, 25);
