@@ -29,14 +29,14 @@ public class BlurEffect : MonoBehaviour
 		renderTex = new RenderTexture(Screen.width, Screen.height, 0);
 		renderCamera.targetTexture = renderTex;
 		rawImage.texture = renderTex;
-		SetInstance(startBlurIntensith, 1);
+		SetBlurIntensity(startBlurIntensith, 1);
 	}
 
 	void Start()
 	{
 	}
 
-	private void SetInstance(float _endIntensith, float _time = 1f)
+	private void SetBlurIntensity(float _endIntensith, float _time = 1f)
 	{
 		// Exact float compare: a tween starts only when _Size differs from the target.
 		if (orgMat.GetFloat("_Size") != _endIntensith)
@@ -52,7 +52,7 @@ public class BlurEffect : MonoBehaviour
 			tempImage.SetActive(true);
 		}
 
-		SetInstance(targetBlurIntensith, 1);
+		SetBlurIntensity(targetBlurIntensith, 1);
 		// Integer division: a 1920 by 1080 screen with sizeRatio 16 gives 120 by 67.
 		if (renderTex.width != Screen.width / sizeRatio)
 		{
@@ -66,7 +66,7 @@ public class BlurEffect : MonoBehaviour
 
 	public void CloceBlurEffect()
 	{
-		SetInstance(startBlurIntensith, 1);
+		SetBlurIntensity(startBlurIntensith, 1);
 		if (renderTex.width != Screen.width)
 		{
 			renderTex.DiscardContents();

@@ -146,7 +146,7 @@ public class ChapterManager : UIPanelBase {
 
     public void InitValue() {
         // Index of the chapter holding the highest recorded level, 90 levels per chapter.
-        int curMaxLvel = GameData.instance.MaxRecordLevelId / 90;
+        int curMaxChapter = GameData.instance.MaxRecordLevelId / 90;
         // Integer division drops a partial last chapter of fewer than 90 buttons.
         int curLength = UILevelChoosePanel.instance.allLeveBtn.Count / 90;
         for (int i = 0; i < curLength; i++) {
@@ -168,9 +168,9 @@ public class ChapterManager : UIPanelBase {
                     levelChapters[i].chapterGroups[j].sprite = miniSprGroupIcon[i * 5 + j];
                 }
             }
-            if (i < curMaxLvel) {
+            if (i < curMaxChapter) {
                 levelChapters[i].SetImageValue(1);
-            } else if (i == curMaxLvel) {
+            } else if (i == curMaxChapter) {
                 levelChapters[i].CurChapterSetValue(GameData.instance.MaxRecordLevelId);
             } else {
                 levelChapters[i].SetImageValue(0);

@@ -41,13 +41,12 @@ public class LevelChapter : MonoBehaviour {
         float currentWidth = titleWord.rectTransform.rect.width * titleWord.rectTransform.localScale.x;
         float totalWidth = GetComponent<RectTransform>().rect.height;
         if (currentWidth > totalWidth) {
-            // The local variable hides the siblingIndex field; it holds the shrink ratio, e.g.
-            // width 300 against 240 gives 0.8.
-            float siblingIndex = totalWidth / currentWidth;
+            // The shrink ratio, e.g. width 300 against 240 gives 0.8.
+            float shrinkRatio = totalWidth / currentWidth;
             // Only the x scale shrinks, so the title is squeezed horizontally and keeps its
             // height.
-            titleWord.transform.localScale = new Vector3 (titleWord.transform.localScale.x * siblingIndex, titleWord.transform.localScale.y, titleWord.transform.localScale.z);
-            Debug.Log ("当前 比例为  " + siblingIndex);
+            titleWord.transform.localScale = new Vector3 (titleWord.transform.localScale.x * shrinkRatio, titleWord.transform.localScale.y, titleWord.transform.localScale.z);
+            Debug.Log ("当前 比例为  " + shrinkRatio);
         }
 
     }
@@ -131,14 +130,14 @@ public class LevelChapter : MonoBehaviour {
     }
 
     public void SetOutLineColor() {
-        Outline test = titleWord.GetComponent<Outline>();
-        if (test != null) {
+        Outline outline = titleWord.GetComponent<Outline>();
+        if (outline != null) {
             // Destroy takes effect at the end of the frame, so the old Outline still exists when
             // the new one is added.
-            Destroy(test);
+            Destroy(outline);
         }
-        test = titleWord.gameObject.AddComponent<Outline>();
-        test.effectColor = ChapterManager.instance.outLineColor[index];
+        outline = titleWord.gameObject.AddComponent<Outline>();
+        outline.effectColor = ChapterManager.instance.outLineColor[index];
     }
 
 

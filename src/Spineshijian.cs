@@ -8,11 +8,11 @@ public class Spineshijian : MonoBehaviour
     public GameObject Facebook;
     void Start()
     {
-        Spine.Unity.SkeletonGraphic SkeletonGraphic = GetComponent<Spine.Unity.SkeletonGraphic>();
+        Spine.Unity.SkeletonGraphic skeletonGraphic = GetComponent<Spine.Unity.SkeletonGraphic>();
         // Complete fires on every finished loop, which sets the same objects active again each
         // time with no further effect.
-        SkeletonGraphic.AnimationState.Complete += OnAnimComplete;
-        SkeletonGraphic.AnimationState.Event += OnAnimEvent;
+        skeletonGraphic.AnimationState.Complete += OnAnimComplete;
+        skeletonGraphic.AnimationState.Event += OnAnimEvent;
     }
 
     /// <summary>
