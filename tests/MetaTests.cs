@@ -7,8 +7,8 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs J10-J17 (daily bonus, quests, mailbox, leaderboards, server notices, contact us, Facebook,
-/// ads), then the rules they rest on: the mail format, the bonus calendar, quests, ranks and notices.
+/// The daily bonus, quests, mailbox, leaderboards, server notices, contact us, Facebook and ads,
+/// then the rules they rest on: the mail format, the bonus calendar, quests, ranks and notices.
 /// </summary>
 public class MetaTests
 {
@@ -34,7 +34,7 @@ public class MetaTests
     static string Id => PlayerPrefs.GetString("ID");
 
     [Fact]
-    public void J10_DailyLoginBonus()
+    public void DailyLoginBonus()
     {
         Play.Start();
         var daily = Play.Get<DailyBonusPanel>();
@@ -51,7 +51,7 @@ public class MetaTests
     }
 
     [Fact]
-    public void J11_Quests()
+    public void Quests()
     {
         Play.Start();
         Play.Do("click BtnGetBonus");
@@ -80,7 +80,7 @@ public class MetaTests
     }
 
     [Fact]
-    public void J12_Mailbox()
+    public void Mailbox()
     {
         Play.Start(6);          // the server's welcome notice arrives 5 s after the start
         Play.Do("key N");       // developer key: a system mail with 10 coins
@@ -117,7 +117,7 @@ public class MetaTests
     }
 
     [Fact]
-    public void J13_Leaderboards()
+    public void Leaderboards()
     {
         Play.Start();
         Play.Do("click BtnRank");   // the player is not on the board yet: the panel sends its score
@@ -170,7 +170,7 @@ public class MetaTests
     }
 
     [Fact]
-    public void J14_ServerNoticesAndFlags()
+    public void ServerNoticesAndFlags()
     {
         Play.Start(6);
         Assert.Equal("1", MailCount);   // the welcome notice
@@ -204,7 +204,7 @@ public class MetaTests
     }
 
     [Fact]
-    public void J15_ContactUs()
+    public void ContactUs()
     {
         Play.Start();
         Play.Do("click BtnSetting");
@@ -222,7 +222,7 @@ public class MetaTests
     }
 
     [Fact]
-    public void J16_Facebook()
+    public void FacebookLogin()
     {
         Play.Start();
         Play.Do("swipe ATE");
@@ -265,7 +265,7 @@ public class MetaTests
     }
 
     [Fact]
-    public void J17_Ads()
+    public void Ads()
     {
         Play.Start();
         var ad = ADManager.instance;

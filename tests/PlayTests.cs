@@ -6,8 +6,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Playing a level (jobs J2-J9, ../shared/JOBS.md) and the rules it rests on: the word check and
-/// streak scoring, saved progress, the level file, WordTool's letter rules, the crossword layout.
+/// Playing a level and the rules it rests on: the word check and streak scoring, saved progress,
+/// the level file, WordTool's letter rules, the crossword layout.
 /// </summary>
 public class PlayTests
 {
@@ -35,7 +35,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void J02_LoadALevel()
+    public void LoadALevel()
     {
         Play.Start();
         PlayLevel(11);
@@ -58,7 +58,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void J03_SpellAWord()
+    public void SpellAWord()
     {
         Play.Start();
         PlayLevel(11);
@@ -97,7 +97,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void J04_FinishALevel()
+    public void FinishALevel()
     {
         Play.Start();
         foreach (string w in new[] { "TEA", "EAT", "ATE" }) Play.Do("swipe " + w);
@@ -121,7 +121,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void J05_Shuffle()
+    public void Shuffle()
     {
         Play.Start();
         string before = Wheel();
@@ -141,7 +141,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void J06_LetterTip()
+    public void LetterTip()
     {
         Play.Start();
         MyWord w = Word(Lm.listShowWords[0]);
@@ -175,7 +175,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void J07_ChooseTip()
+    public void ChooseTip()
     {
         Play.Start();
         Play.Do("call GameData.ChooseTip 1");
@@ -199,7 +199,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void J08_HiddenWordBonus()
+    public void HiddenWordBonus()
     {
         Play.Start();
         PlayLevel(11);
@@ -226,7 +226,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void J09_SpecialWord()
+    public void SpecialWord()
     {
         Play.Start();
         SpecialMode sm = SpecialMode.instance;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules that the jobs rest on, each part's cases grouped.</summary>
+/// <summary>The rules that the game rests on, each part's cases grouped.</summary>
 public class RuleTests
 {
     [Fact]

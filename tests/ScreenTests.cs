@@ -10,9 +10,8 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// One test a job for the screens around the game (J18-J30 in ../shared/JOBS.md), each driving the
-/// game as the example does. The engine stand-in logs a script's exception and goes on, so a test
-/// also fails when one was logged while it ran.
+/// The screens around the game, each driven as the example does. The engine stand-in logs a
+/// script's exception and goes on, so a test also fails when one was logged while it ran.
 /// </summary>
 public class ScreenTests : IDisposable
 {
@@ -45,7 +44,7 @@ public class ScreenTests : IDisposable
     }
 
     [Fact]
-    public void J18_Shop_UnpaidGrantsNothing_PaidGrantsOnce()
+    public void Shop_UnpaidGrantsNothing_PaidGrantsOnce()
     {
         // IAPManager keeps the store in static fields, so after an earlier boot in this process its
         // new instance would not initialise and the store would answer the destroyed one; a new
@@ -86,7 +85,7 @@ public class ScreenTests : IDisposable
     }
 
     [Fact]
-    public void J19_LevelMap()
+    public void LevelMap()
     {
         Play.Start();
         var map = Play.Get<UILevelChoosePanel>();
@@ -126,7 +125,7 @@ public class ScreenTests : IDisposable
     }
 
     [Fact]
-    public void J20_ChapterMap()
+    public void ChapterMap()
     {
         Play.Start();
         Play.Do("call LevelManager.PlayNow 19");  // level 20: chapter 1, group 2 has 1 of its 18 levels
@@ -146,7 +145,7 @@ public class ScreenTests : IDisposable
     }
 
     [Fact]
-    public void J21_Settings()
+    public void Settings()
     {
         Play.Start();
         SoundManager sound = SoundManager.instance;
@@ -183,7 +182,7 @@ public class ScreenTests : IDisposable
     }
 
     [Fact]
-    public void J22_Help()
+    public void Help()
     {
         Play.Start();
         Play.Do("call UIHelpPanel.ShowPanel true");
@@ -250,7 +249,7 @@ public class ScreenTests : IDisposable
     }
 
     [Fact]
-    public void J23_Rate()
+    public void Rate()
     {
         Play.Start();
         var rate = Play.Get<RateApp>();
@@ -277,7 +276,7 @@ public class ScreenTests : IDisposable
     }
 
     [Fact]
-    public void J24_Exit()
+    public void Exit()
     {
         Play.Start();
         Play.Do("call UIExitPanel.ShowPanel true");
@@ -287,7 +286,7 @@ public class ScreenTests : IDisposable
     }
 
     [Fact]
-    public void J25_WeekendSale()
+    public void WeekendSale()
     {
         Play.Start();
         GameObject sale = Play.Get<UISalePanel>().gameObject;
@@ -316,7 +315,7 @@ public class ScreenTests : IDisposable
     }
 
     [Fact]
-    public void J26_Counters()
+    public void Counters()
     {
         Play.Start();
         CoinAndScorePanel counters = CoinAndScorePanel.instance;
@@ -343,7 +342,7 @@ public class ScreenTests : IDisposable
     }
 
     [Fact]
-    public void J27_DeveloperTools()
+    public void DeveloperTools()
     {
         Play.Start();
         Play.Do("key W");
@@ -398,7 +397,7 @@ public class ScreenTests : IDisposable
     }
 
     [Fact]
-    public void J28_FacebookPay()
+    public void FacebookPay()
     {
         Play.Start();
         var pay = Play.Get<MenuBase>();
@@ -410,7 +409,7 @@ public class ScreenTests : IDisposable
     }
 
     [Fact]
-    public void J29_ScrollFlow()
+    public void ScrollFlow()
     {
         Play.Start();
         var items = Play.Get<UI_Control_ScrollFlow>().GetComponentsInChildren<UI_Control_ScrollFlow_Item>();
@@ -433,7 +432,7 @@ public class ScreenTests : IDisposable
     }
 
     [Fact]
-    public void J30_SmallEffects()
+    public void SmallEffects()
     {
         Play.Start();
         Assert.False(Obj("LoadingSpine").activeSelf);  // hidden when its animation completed

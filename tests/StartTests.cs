@@ -2,11 +2,11 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test a job (../shared/JOBS.md), each driving the game as the example does.</summary>
-public class JobTests
+/// <summary>Starting the game, driven as the example does.</summary>
+public class StartTests
 {
     [Fact]
-    public void J01_StartTheGame()
+    public void StartTheGame()
     {
         Scenes.Boot(Play.Prefs);
         var loading = Play.Get<UILoadingPanel>();
