@@ -17,21 +17,21 @@ public static class Commands
     /// <summary>Runs one command line and returns what it prints.</summary>
     public static string Run(string line)
     {
-        List<string> a = Split(line);
-        if (a.Count == 0) return "";
-        string rest = string.Join(" ", a.Skip(1));
+        List<string> words = Split(line);
+        if (words.Count == 0) return "";
+        string rest = string.Join(" ", words.Skip(1));
         try
         {
-            switch (a[0].ToLowerInvariant())
+            switch (words[0].ToLowerInvariant())
             {
                 case "wait":
-                    Host.Run(float.Parse(a[1], CultureInfo.InvariantCulture));
-                    return "waited " + a[1] + " s (game time " + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + " s)";
-                case "swipe": return Swipe(a[1]);
-                case "call": return Call(a[1], a.Skip(2).ToArray());
+                    Host.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
+                    return "waited " + words[1] + " s (game time " + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + " s)";
+                case "swipe": return Swipe(words[1]);
+                case "call": return Call(words[1], words.Skip(2).ToArray());
                 case "click": return Click(rest);
-                case "key": return Key(a[1]);
-                case "show": return Show(a.Count > 1 ? rest : null);
+                case "key": return Key(words[1]);
+                case "show": return Show(words.Count > 1 ? rest : null);
                 case "quit":
                     Host.Quit();
                     return "quit: the game is closed and PlayerPrefs are saved";
@@ -40,7 +40,7 @@ public static class Commands
         }
         catch (Exception e)
         {
-            return a[0] + ": " + e.Message;
+            return words[0] + ": " + e.Message;
         }
     }
 
@@ -138,10 +138,10 @@ public static class Commands
 
         object result = null;
         string done = type.Name + "." + member;
-        Type valueType = info is MethodInfo mt ? null : info is PropertyInfo pt ? pt.PropertyType : ((FieldInfo)info).FieldType;
+        Type valueType = info is MethodInfo ? null : info is PropertyInfo pt ? pt.PropertyType : ((FieldInfo)info).FieldType;
         object[] values = info is MethodInfo mi
-            ? mi.GetParameters().Select((p, i) => i < args.Length ? Convert(args[i], p.ParameterType) : p.DefaultValue).ToArray()
-            : args.Select(x => Convert(x, valueType)).ToArray();
+            ? mi.GetParameters().Select((p, i) => i < args.Length ? ParseValue(args[i], p.ParameterType) : p.DefaultValue).ToArray()
+            : args.Select(x => ParseValue(x, valueType)).ToArray();
         Tap(() =>
         {
             switch (info)
@@ -170,7 +170,7 @@ public static class Commands
         : v is UnityEngine.Object o ? o.name : v.ToString();
 
     /// <summary>A value from text: numbers, true/false, enums, "x,y(,z)", null, or an object's name for a component.</summary>
-    static object Convert(string s, Type t)
+    static object ParseValue(string s, Type t)
     {
         if (t.IsEnum) return Enum.Parse(t, s, true);
         if (s == "null" && !t.IsValueType) return null;
@@ -184,7 +184,7 @@ public static class Commands
             if (t == typeof(Vector2)) return (Vector2)v;
             return new PointerEventData(EventSystem.current) { position = v };
         }
-        return System.Convert.ChangeType(s, Nullable.GetUnderlyingType(t) ?? t, CultureInfo.InvariantCulture);
+        return Convert.ChangeType(s, Nullable.GetUnderlyingType(t) ?? t, CultureInfo.InvariantCulture);
     }
 
     // ---- click, key, swipe ----

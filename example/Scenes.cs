@@ -555,16 +555,16 @@ public static class Scenes
         var t = shop.transform;
         shop.panelName = PanelName.PN_SHOP;
         shop.coinPos = Obj("CoinPos", t).transform;
-        for (int i = 0; i < 14; i++)
+        for (int i = 0; i < 2 * PackCoins.Length; i++)
         {
-            bool once = i >= 7;
-            var pack = Add<CoinInformation>((once ? "OncePack" : "Pack") + (i % 7 + 1), t, typeof(Image), typeof(Button));
+            bool once = i >= PackCoins.Length;
+            var pack = Add<CoinInformation>((once ? "OncePack" : "Pack") + (i % PackCoins.Length + 1), t, typeof(Image), typeof(Button));
             pack.btnProductType = (ProductId)i;
             pack.price = Txt("Price", pack.transform, pack.btnProductType.ToString());
             pack.moreText = Txt("More", pack.transform, once ? "once only" : "");
             pack.adsObj = Off(Img("NoAds", pack.transform)).gameObject;
-            Item(pack.transform, "Coins", ItemName.IN_COIN, PackCoins[i % 7] * (once ? 2 : 1));
-            if (once) Item(pack.transform, "Bulbs", ItemName.IN_BULB, i % 7 + 1);
+            Item(pack.transform, "Coins", ItemName.IN_COIN, PackCoins[i % PackCoins.Length] * (once ? 2 : 1));
+            if (once) Item(pack.transform, "Bulbs", ItemName.IN_BULB, i % PackCoins.Length + 1);
         }
         var sale = Add<CoinInformation>("ChristmasSale", t, typeof(Image), typeof(Button));
         sale.btnProductType = ProductId.fw_christmas_4p9;
@@ -610,7 +610,7 @@ public static class Scenes
         hp.BYOU1 = Btn("BonusRight", hp.BON.transform, hp.OnBtnYOU, ">").gameObject;
         hp.BYOU2 = Img("BonusRightGrey", hp.BON.transform).gameObject;
         var dots = new GameObject[7];
-        for (int i = 0; i < 7; i++) dots[i] = Img("D" + (i + 1), ht).gameObject;
+        for (int i = 0; i < dots.Length; i++) dots[i] = Img("D" + (i + 1), ht).gameObject;
         hp.D1 = dots[0]; hp.D2 = dots[1]; hp.D3 = dots[2]; hp.D4 = dots[3]; hp.D5 = dots[4]; hp.D6 = dots[5]; hp.D7 = dots[6];
         Btn("BtnHow", ht, hp.OnBtnHow, "How to play");
         Btn("BtnBonus", ht, hp.OnBtnBonus, "Bonus");
