@@ -146,9 +146,9 @@ public class ChapterManager : UIPanelBase {
 
     public void InitValue() {
         // Index of the chapter holding the highest recorded level, 90 levels per chapter.
-        int curMaxChapter = GameData.instance.MaxRecordLevelId / 90;
+        int curMaxChapter = GameData.instance.MaxRecordLevelId / LevelChapter.totalLevels;
         // Integer division drops a partial last chapter of fewer than 90 buttons.
-        int curLength = UILevelChoosePanel.instance.allLeveBtn.Count / 90;
+        int curLength = UILevelChoosePanel.instance.allLeveBtn.Count / LevelChapter.totalLevels;
         for (int i = 0; i < curLength; i++) {
             // Clones chapter 0 when more chapters are needed, so at least one must exist in the
             // prefab.

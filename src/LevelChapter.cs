@@ -109,7 +109,7 @@ public class LevelChapter : MonoBehaviour {
     public void CurChapterSetValue(int _level) {
         // Level ids are global; the modulo gives the position inside this chapter, e.g. level 200
         // becomes 20, which is group 1 at 2/18 filled.
-        _level %= 90;
+        _level %= totalLevels;
         int curLockImageValue = _level / 18;
         int curLevelValue = _level % 18;
         float iconValue = curLevelValue / 18f;

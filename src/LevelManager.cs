@@ -319,8 +319,8 @@ public class LevelManager : MonoBehaviour
     {
         // pageIndex and chapterIndex are computed, for example level 200 gives page 2 and chapter
         // 0, but neither is used.
-        int pageIndex = _level / 90;
-        int chapterIndex = (_level % 90) / 18;
+        int pageIndex = _level / LevelChapter.totalLevels;
+        int chapterIndex = (_level % LevelChapter.totalLevels) / 18;
 
         // This checks the current LevelId, not _level, and permanently switches to random mode
         // with the range 5 to 30.
